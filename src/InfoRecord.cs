@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public class InfoRecord
+{
+	public Vector3 Position;
+	public Vector3 EulerAngers;
+	public Vector3 Scale;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadingGameScence : MonoBehaviour
+{	
+	void Start()
+	{
+		Application.LoadLevelAsync("RandomMap");
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System;
+
+public class PoolType : MonoBehaviour {
+
+   public string Type;
+}

@@ -1,0 +1,4 @@
+public class RoadTurnNode : UnityEngine.MonoBehaviour {
+    public Straight RightStraight;
+    public Straight LeftStraight;
+}

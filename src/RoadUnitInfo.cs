@@ -1,0 +1,4 @@
+public class RoadUnitInfo {
+    public UnityEngine.GameObject Prefab;
+    public RoadUnitType RoadUnitType;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WaterUVAnim : MonoBehaviour {
+
+
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
