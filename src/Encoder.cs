@@ -140,7 +140,7 @@ public enum SlideDirction
 }
 public enum StoreItemType
 {
-	BaoXiang,
+	BaiBaoXiang,
 	CiTie,
 	HongJinBi
 }

@@ -752,7 +752,7 @@ public class MapUpdate : MonoBehaviour {
 		if(!StraightUsageBegin && !startRoad)
 		{
 			Straight st = go_st.GetComponent<Straight>();
-			if(st.Usage != StraightUsage.Normal)
+			if(st.Usage != StraightUsage.None)
 			{
 				StraightUsageBegin = true;
 				StraightUsageCount = Random.Range(1, 4);

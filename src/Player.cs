@@ -8,19 +8,6 @@ public enum ShipStatus
     LowSpeed
 }
 
-//游戏状态
-public enum GameState
-{
-    Normal,
-    Pause,
-    QueryRevive,
-    QueryBuyDrag,
-    GameOver
-}
-
-//代理返回
-public delegate void delegate_FallDown();
-
 public class Player : MonoBehaviour 
 {
     public event delegate_FallDown Event_FallDown;

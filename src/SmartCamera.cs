@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void MoveToStartAim();
 public class SmartCamera : MonoBehaviour {
 	
 	public Transform Target;	//代理

@@ -67,7 +67,7 @@ public class StoreManager  {
 	/// Count.
 	/// </param>
 	public void GetBaoXiangInfo(out int probability,out int count){
-		int cachelevel=GetLevel(StoreItemType.BaoXiang);
+		int cachelevel=GetLevel(StoreItemType.BaiBaoXiang);
 		probability=AppConfigs.Store_BaoXiangProbability[cachelevel];
 		count=AppConfigs.Store_BaoXiangCount[cachelevel];
 	}

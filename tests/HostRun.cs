@@ -1,0 +1,32 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the program as a player would: a separate process, commands on stdin, its own PLAYERPREFS file.
+static class HostRun
+{
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+	}
+
+	public static string Play(string commands, string prefs = null)
+	{
+		string dll = Path.Combine(AppContext.BaseDirectory, "host.dll");
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false,
+		};
+		info.Environment["PLAYERPREFS"] = prefs ?? NewPrefs();
+		using (Process p = Process.Start(info))
+		{
+			p.StandardInput.Write(commands);
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
+		}
+	}
+}
