@@ -20,7 +20,7 @@ static class RandomMapScene
 		SystemControl sc = sysGo.AddComponent<SystemControl>();
 		AndroidPlugins plugin = sysGo.AddComponent<AndroidPlugins>();
 		MusicManager music = sysGo.AddComponent<MusicManager>();
-		RoadUnitConfig roadConfig = sysGo.AddComponent<RoadUnitConfig>();
+		sysGo.AddComponent<RoadUnitConfig>();
 		ScenceCfg scenceCfg = sysGo.AddComponent<ScenceCfg>();
 		MapUpdate map = sysGo.AddComponent<MapUpdate>();
 

@@ -167,8 +167,11 @@ namespace UnityEngine
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+		Mesh shared;
+
+		// As in Unity, reading mesh gives this filter a mesh of its own.
+		public Mesh mesh { get { return shared ?? (shared = new Mesh()); } set { shared = value; } }
+		public Mesh sharedMesh { get { return shared; } set { shared = value; } }
 	}
 
 	public sealed class Light : Behaviour

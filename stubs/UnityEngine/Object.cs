@@ -355,7 +355,7 @@ namespace UnityEngine
 					bool engineOwned = type.Assembly == typeof(Object).Assembly;
 					if (!f.IsPublic && !engineOwned && f.GetCustomAttribute<SerializeField>() == null)
 						continue;
-					if (f.Name == "started" || f.Name == "coroutines" || f.Name == "invokes" || f.Name == "id" || f.Name == "sweptFrom")
+					if (f.Name == "started" || f.Name == "coroutines" || f.Name == "invokes" || f.Name == "id" || f.Name.StartsWith("swept"))
 						continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}

@@ -45,6 +45,8 @@ namespace UnityEngine
 		public bool isGrounded;
 		public Vector3 velocity;
 		internal Bounds? sweptFrom;
+		internal Vector3 sweptTo;
+		internal int sweptFrame;
 
 		internal override Bounds WorldBounds()
 		{
@@ -56,8 +58,9 @@ namespace UnityEngine
 		// Moves by motion and stands on the top of the highest non-trigger collider met below.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			if (!sweptFrom.HasValue)
+			if (!sweptFrom.HasValue || sweptFrame != Engine.FrameCount)
 				sweptFrom = WorldBounds();
+			sweptFrame = Engine.FrameCount;
 			Vector3 old = transform.position;
 			Vector3 p = old + motion;
 			isGrounded = false;
@@ -84,6 +87,7 @@ namespace UnityEngine
 			}
 			velocity = (p - old) / Math.Max(Time.deltaTime, 1e-6f);
 			transform.position = p;
+			sweptTo = transform.position;
 			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
@@ -154,9 +158,11 @@ namespace UnityEngine
 			{
 				Bounds b = c.WorldBounds();
 				CharacterController cc = c as CharacterController;
+				// The path of last frame's moves, unless the object was put somewhere else since.
 				if (cc != null && cc.sweptFrom.HasValue)
 				{
-					b.Encapsulate(cc.sweptFrom.Value);
+					if (cc.sweptFrame == Engine.FrameCount - 1 && cc.transform.position == cc.sweptTo)
+						b.Encapsulate(cc.sweptFrom.Value);
 					cc.sweptFrom = null;
 				}
 				bounds[c] = b;
