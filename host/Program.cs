@@ -157,6 +157,8 @@ static class Program
 				if (panel && panel.active)
 					shown.Add(panel.name);
 			s.Append(" ui=" + string.Join(",", shown));
+			if (RenderSettings.fog)
+				s.AppendFormat(" fog={0:0.000}", RenderSettings.fogDensity);
 		}
 		return s.ToString();
 	}
@@ -170,6 +172,16 @@ static class Program
 			s.Append(" tex=" + go.renderer.sharedMaterial.mainTexture.name);
 		if (go.guiTexture && go.guiTexture.texture)
 			s.Append(" tex=" + go.guiTexture.texture.name);
+		if (go.renderer && go.renderer.sharedMaterial && go.renderer.sharedMaterial.mainTextureOffset != Vector2.zero)
+			s.AppendFormat(" uv=({0:0.000},{1:0.000})", go.renderer.sharedMaterial.mainTextureOffset.x, go.renderer.sharedMaterial.mainTextureOffset.y);
+		if (go.GetComponent<Light>())
+			s.AppendFormat(" light={0:0.00}", go.GetComponent<Light>().intensity);
+		if (go.GetComponent<ParticleEmitter>())
+			s.Append(" emit=" + go.GetComponent<ParticleEmitter>().emit);
+		if (t.localScale == Vector3.zero)
+			s.Append(" scale=0");
+		if (go.GetComponent<FogMesh>())
+			s.AppendFormat(" alpha={0:0.00}", go.GetComponent<FogMesh>().GlobalAlpha);
 		if (go.guiText)
 			s.Append(" text=" + go.guiText.text);
 		if (go.animation && go.animation.Playing() != null)

@@ -780,6 +780,7 @@ public class SystemControl : MonoBehaviour {
 	
 	public void ShowFog()
 	{
+		RenderSettings.fog = true;
 	}
 	
 	public void HideFog()

@@ -51,10 +51,12 @@ public class WaterManager : MonoBehaviour {
     
     public void DisableUV()
     { 
+        enableUV = false;
     }
 
     public void EnableUV()
     { 
+        enableUV = true;
     }
 
     private void SetWaters()

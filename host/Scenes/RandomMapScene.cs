@@ -12,7 +12,7 @@ static class RandomMapScene
 
 	public static void Build()
 	{
-		RenderSettings.fog = true;
+		RenderSettings.fog = false;
 		RenderSettings.fogDensity = 0.02f;
 
 		// SystemControl first: its Start sets Instance and hides the player before the others run.

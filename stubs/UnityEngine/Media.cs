@@ -176,7 +176,9 @@ namespace UnityEngine
 
 	public sealed class Light : Behaviour
 	{
-		public float intensity = 1f;
+		// As in Unity, the intensity stays between 0 and 8.
+		float level = 1f;
+		public float intensity { get { return level; } set { level = Mathf.Clamp(value, 0, 8); } }
 		public float range = 10f;
 		public Color color = Color.white;
 	}

@@ -1,0 +1,123 @@
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// J18: scenery; then the rules of the water tiles, the fog rows and the anchor corners.
+public class Issue9Tests
+{
+	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+	static void Call(object o, string method)
+	{
+		o.GetType().GetMethod(method, Private).Invoke(o, null);
+	}
+
+	[Fact]
+	public void FogComesAtItsMarkAndTheWaterScrollsOnlyOnTheFailScreen()
+	{
+		string prefs = HostRun.NewPrefs();
+		File.WriteAllText(prefs, "Key_Begin=1\n");
+		string output = HostRun.Play("seed 5\nwait 13\ntap btnStart\nwait 4.5\nshow\ndump Water(Clone)\nwait 2.5\nshow\n"
+			+ "wait 4\ntap btnGiveUp\nwait 1\ndump Water(Clone)\nwait 1\ndump Water(Clone)\n", prefs);
+		Assert.Matches("state=Normal pos=\\(0.0,-?0.0,35.6\\) .*ui=GameUI\n", output);
+		Assert.Contains("Water(Clone) active=True pos=(-40.00,-2.00,0.00) tex=Water\n", output);
+		Assert.Matches("pos=\\(0.0,0.0,60.4\\) .* fog=0.050", output);
+		MatchCollection uv = Regex.Matches(output, "Water\\(Clone\\) active=True pos=\\(-40.00,-2.00,40.00\\) tex=Water uv=\\(([0-9.]+)");
+		Assert.True(float.Parse(uv[1].Groups[1].Value) > float.Parse(uv[0].Groups[1].Value));
+	}
+
+	static Vector3 FirstTile(float heading)
+	{
+		Transform center = new GameObject("Center").transform;
+		center.position = new Vector3(30, 0, 50);
+		center.eulerAngles = new Vector3(0, heading, 0);
+		WaterManager w = new GameObject("Waters").AddComponent<WaterManager>();
+		w.Center = center;
+		w.WaterWidth_X = w.WaterWidth_Z = 20;
+		w.LineCount = w.ColumnCount = 3;
+		w.Offset = 1;
+		Transform[] tiles = new Transform[9];
+		for (int i = 0; i < tiles.Length; i++)
+			tiles[i] = new GameObject("Tile").transform;
+		typeof(WaterManager).GetField("CachedWater", Private).SetValue(w, tiles);
+		Call(w, "SetWaters");
+		return tiles[0].position;
+	}
+
+	[Fact]
+	public void WaterTilesLieAroundThePlayerOneTileAheadOfHisHeading()
+	{
+		Assert.True(FirstTile(0) == new Vector3(0, 0, 40));
+		Assert.True(FirstTile(90) == new Vector3(20, 0, 20));
+		Assert.True(FirstTile(180) == new Vector3(0, 0, 0));
+		Assert.True(FirstTile(270) == new Vector3(-20, 0, 20));
+	}
+
+	static FogMesh Fog(bool transition, float alpha)
+	{
+		GameObject go = new GameObject("Fog");
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<MeshRenderer>();
+		FogMesh f = go.AddComponent<FogMesh>();
+		f.xLength = f.yLength = 2;
+		f.Alpha_yLength = 4;
+		f.IsTransition = transition;
+		f.GlobalAlpha = alpha;
+		Call(f, "Start");
+		return f;
+	}
+
+	static float[] Rows(FogMesh f)
+	{
+		Color[] c = f.GetComponent<MeshFilter>().mesh.colors;
+		return new float[] { c[0].a, c[2].a, c[4].a, c[6].a, c[8].a, c[10].a };
+	}
+
+	[Fact]
+	public void FogRowsFadeInFromTheWaterAndTheWholeFogFadesTowardItsAim()
+	{
+		FogMesh f = Fog(false, 1);
+		Assert.Equal(new float[] { 0, 0.25f, 0.5f, 0.75f, 1, 1 }, Rows(f));
+		f.ReSetAlpha(0.5f);
+		Time.deltaTime = 0.2f;
+		Call(f, "Update");
+		Assert.Equal(new float[] { 0, 0.2f, 0.4f, 0.6f, 0.8f, 0.8f }, Rows(f), new FloatNear());
+		Call(f, "Update");
+		Call(f, "Update");
+		Assert.Equal(0.5f, f.GlobalAlpha);
+		Assert.Equal(new float[] { 0.5f, 0.75f, 0.5f, 0.75f, 0, 0 }, Rows(Fog(true, 0.5f)));
+	}
+
+	class FloatNear : System.Collections.Generic.IEqualityComparer<float>
+	{
+		public bool Equals(float a, float b) { return Mathf.Abs(a - b) < 0.001f; }
+		public int GetHashCode(float a) { return 0; }
+	}
+
+	[Fact]
+	public void AnchoredObjectsPutTheirOuterCornerOnTheScreenCornerPlusOffsets()
+	{
+		Camera cam = new GameObject("Cam").AddComponent<Camera>();
+		cam.fieldOfView = 60;
+		GameObject go = new GameObject("Anchored");
+		go.transform.position = new Vector3(0, 0, 5);
+		go.transform.localScale = new Vector3(2, 1, 1);
+		Anchor a = go.AddComponent<Anchor>();
+		a.MainCamera = cam;
+		a.OffSetScreenX = 20;
+		a.OffSetScreenY = -10;
+		Call(a, "Start");
+		AnchorState[] corners = { AnchorState.LeftTop, AnchorState.RightTop, AnchorState.LeftBottom, AnchorState.RightBottom };
+		Vector2[] expected = { new Vector2(20, 470), new Vector2(820, 470), new Vector2(20, -10), new Vector2(820, -10) };
+		for (int i = 0; i < 4; i++)
+		{
+			a.CurrentAnchor = corners[i];
+			Call(a, "Update");
+			Vector3 edge = go.transform.position + new Vector3(i % 2 == 0 ? -1 : 1, i < 2 ? 0.5f : -0.5f, 0);
+			Vector3 s = cam.WorldToScreenPoint(edge);
+			Assert.True(Mathf.Abs(s.x - expected[i].x) < 0.5f && Mathf.Abs(s.y - expected[i].y) < 0.5f, corners[i] + " " + s);
+		}
+	}
+}
