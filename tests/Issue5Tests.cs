@@ -14,10 +14,11 @@ public class Issue5Tests
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Environment.GetEnvironmentVariable("PLAYERPREFS") ?? HostRun.NewPrefs());
 	}
 
-	static string Digits(string dump, int sign)
+	// The digits shown in a dump, read left to right.
+	static string Digits(string dump)
 	{
-		return string.Concat(Regex.Matches(dump, @"active=True pos=\((-?[0-9.]+),.*tex=digit(\d)").Select(m => (x: float.Parse(m.Groups[1].Value), d: m.Groups[2].Value))
-			.Where(m => sign == 0 || Math.Sign(m.x) == sign).OrderBy(m => m.x).Select(m => m.d));
+		return string.Concat(Regex.Matches(dump, @"active=True pos=\((-?[0-9.]+),.*tex=digit(\d)")
+			.OrderBy(m => float.Parse(m.Groups[1].Value)).Select(m => m.Groups[2].Value));
 	}
 
 	[Fact]
@@ -33,7 +34,7 @@ public class Issue5Tests
 		int[][] s = Regex.Matches(o, @"meters=(\d+) gold=(\d+) score=(\d+) total=(\d+)").Select(m => m.Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToArray()).ToArray();
 		Assert.Equal(new[] { s[0][1] + 300, s[0][2] + 1000 }, new[] { s[1][1], s[1][2] });
 		Assert.Equal(s[2][1], s[2][3]);
-		Assert.Equal((s[2][1] * 100 + 2 * s[2][0]).ToString(), Digits(Regex.Match(o, "ScoreStart[^P]*").Value, 0));
+		Assert.Equal((s[2][1] * 100 + 2 * s[2][0]).ToString(), Digits(Regex.Match(o, "ScoreStart[^P]*").Value));
 		Assert.Matches(@"\n  CoinEat\(Clone\) active=False", o);
 	}
 
@@ -42,8 +43,7 @@ public class Issue5Tests
 	{
 		string o = HostRun.Play("wait 13\ntap btnStart\nwait 6\nshow\ndump Distance\nwait 5\ntap btnRevive\nwait 0.5\nshow\ndump DragCount\ndump FPS\ndump ObjectsCount\n");
 		Match s = Regex.Match(o, @"meters=(\d+) gold=(\d+)");
-		string hud = Regex.Match(o, @"Distance active.*(\n .*)*").Value;
-		Assert.Equal(s.Groups[1].Value + s.Groups[2].Value, Digits(hud, -1) + Digits(hud, 1));
+		Assert.Equal(s.Groups[1].Value + s.Groups[2].Value, Digits(Regex.Match(o, @"Distance active.*(\n .*)*").Value));
 		Assert.Contains("potions=8", o);
 		Assert.Matches(@"DragCountPos .*\n    digit9\(Clone\) active=False.*\n    digit8\(Clone\) active=True", o);
 		Assert.Matches(@"FPS active=True .* text=3\d\.\d\d", o);
@@ -55,15 +55,15 @@ public class Issue5Tests
 	{
 		Statistics3d st = Statistics3d.Instance = new GameObject("Stats").AddComponent<Statistics3d>();
 		DataManager dm = DataManager.GetInstance();
-		int[] levels = { 0, 1, 5 };
+		StoreManager sm = StoreManager.GetInstance();
 		for (int k = 0; k < 3; k++)
 		{
 			foreach (StoreItemType t in Enum.GetValues<StoreItemType>())
-				dm.SaveStoreLevel(t, levels[k]);
+				dm.SaveStoreLevel(t, new[] { 0, 1, 5 }[k]);
 			st.CurrentMeter = 800;
-			Assert.Same(AppConfigs.JinBiConfigs0, StoreManager.GetInstance().GetRedGoldConfig());
+			Assert.Same(AppConfigs.JinBiConfigs0, sm.GetRedGoldConfig());
 			st.CurrentMeter = 4001;
-			Assert.Same(new[] { AppConfigs.JinBiConfigs0, AppConfigs.JinBiConfigs1, AppConfigs.JinBiConfigs5 }[k], StoreManager.GetInstance().GetRedGoldConfig());
+			Assert.Same(new[] { AppConfigs.JinBiConfigs0, AppConfigs.JinBiConfigs1, AppConfigs.JinBiConfigs5 }[k], sm.GetRedGoldConfig());
 			int time, mul;
 			st.gameObject.AddComponent<CiTie>().GetCiTieInfo(out time, out mul);
 			Assert.Equal((new[] { 10, 15, 35 }[k], new[] { 1, 1, 3 }[k]), (time, mul));
@@ -112,8 +112,6 @@ public class Issue5Tests
 		typeof(Distance).GetMethod("Update", f).Invoke(d, null);
 		Assert.Equal((2.5f, 2f), (d.BackGo.transform.localScale.x, d.GoldBackgroundGo.transform.localScale.x));
 		float[] xs = d.transform.Cast<Transform>().Where(t => t.gameObject.active).Select(t => t.localPosition.x).OrderBy(x => x).ToArray();
-		Assert.Equal(12, xs.Length);
-		Assert.Equal(-0.87f, xs[0], 3);
-		Assert.Equal(0.25f, xs[1] - xs[0], 3);
+		Assert.Equal((12, -0.87f, 0.25f), (xs.Length, xs[0], xs[1] - xs[0]));
 	}
 }
