@@ -218,7 +218,6 @@ public class MusicManager : MonoBehaviour {
 				if(RunChangeTime <= 0)
 				{
 					RunChangeTime = 0;
-					CurrentRunIndex = 0;
 				}
 			}
 		}
