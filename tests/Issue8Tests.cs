@@ -88,6 +88,7 @@ public class Issue8Tests
 		dm.BeginnerEnd();
 		Assert.False(dm.IsBeginner());
 		Assert.Equal(0, PlayerPrefs.GetInt("Key_Fail800Meter"));
+		PlayerPrefs.SetInt("Key_Begin", 0);
 	}
 
 	static MusicManager Music(int sources, out AudioSource[] all)
