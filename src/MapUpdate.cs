@@ -156,6 +156,7 @@ public class MapUpdate : MonoBehaviour {
 		go_ExpiredRoads.Clear();
 		
 		CurrentScenceType = ScenceType.ShiQiao;
+		ScenceDiffcultyCurrentIndex = 0;
 		CurrentScence = ScenceDiffcultyCfgs[0];
 		ScenceMaxIndex = ScenceDiffcultyCfgs.Length-1;
 		
