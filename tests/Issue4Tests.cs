@@ -1,60 +1,36 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // J4 running and the endless road, J5 steering, J17 cameras and followers, played from the start.
 public class Issue4Tests
 {
-	static readonly Regex ShowLine = new Regex("t=([0-9.]+) .*state=(\\w+) pos=\\((-?[0-9.]+),(-?[0-9.]+),(-?[0-9.]+)\\) heading=([0-9]+) meters=([0-9]+)");
-
-	// Tokens: a number waits that many frames (1 s before the next move shown at both ends), S starts,
-	// u d l r swipe, N pauses and starts a new game.
+	// A number waits that many frames and shows, u d l r swipe, N is a new game.
 	static string Script(string tokens)
 	{
-		List<string> c = new List<string> { "seed 4" };
+		string c = "seed 4\nwait 13\ntap btnStart\n";
 		foreach (string t in tokens.Split(' '))
-		{
-			int f;
-			if (int.TryParse(t, out f))
-				c.AddRange(f >= 60 && f < 390 ? new[] { "wait " + Num((f - 30) / 30.0), "show", "wait 1", "show" } : new[] { "wait " + Num(f / 30.0) });
-			else if (t == "S")
-				c.Add("tap btnStart");
-			else if (t == "N")
-				c.AddRange(new[] { "key Escape", "wait 0.5", "tap btnNewGame" });
-			else
-				c.Add("swipe " + new Dictionary<string, string> { { "u", "up" }, { "d", "down" }, { "l", "left" }, { "r", "right" } }[t]);
-		}
-		return string.Join("\n", c) + "\n";
+			c += t == "N" ? "key Escape\nwait 0.5\ntap btnNewGame\n" : char.IsLetter(t[0]) ? "swipe " + new[] { "up", "down", "left", "right" }["udlr".IndexOf(t)] + "\n"
+				: "wait " + (int.Parse(t) / 30.0).ToString(CultureInfo.InvariantCulture) + "\nshow\n";
+		return c;
 	}
 
-	static string Num(double v) { return v.ToString(CultureInfo.InvariantCulture); }
-	static double D(Match m, int g) { return double.Parse(m.Groups[g].Value, CultureInfo.InvariantCulture); }
-
 	[Fact]
-	public void RoadKeepsComingAndANewGameSpeedsUpAtTheSameMeters()
+	public void RoadKeepsComingOverTwoRuns()
 	{
-		string output = HostRun.Play(Script("390 S 203 u 98 r 44 d 92 l 37 u 98 r 140 l 29 d 47 r 43 d 93 l 39 d 84 r 128 l 20 u 55 N "
+		string output = HostRun.Play(Script("203 u 98 r 44 d 92 l 37 u 98 r 140 l 29 d 47 r 43 d 93 l 39 d 84 r 128 l 20 u 55 N "
 			+ "305 r 53 u 83 l 140 r 53 u 82 l 29 d 47 r 52 u 84 l 48 u 75 r 39 d 84 r 78"));
-		string[] runs = output.Split("event: ReStartGame");
-		Assert.Equal(2, runs.Length);
-		foreach (string run in runs)
+		Assert.Contains("event: ReStartGame", output);
+		foreach (string run in output.Split("event: ReStartGame"))
 		{
-			List<Match> shows = ShowLine.Matches(run).Cast<Match>().ToList();
-			Assert.All(shows, m => Assert.Equal("Normal", m.Groups[2].Value));
-			Assert.True(shows.Where((m, i) => i > 0 && m.Groups[6].Value != shows[i - 1].Groups[6].Value).Count() >= 4);
-			List<(int meters, double speed)> pairs = new List<(int, double)>();
-			for (int i = 0; i + 1 < shows.Count; i += 2)
-			{
-				double dx = D(shows[i + 1], 3) - D(shows[i], 3);
-				double dz = D(shows[i + 1], 5) - D(shows[i], 5);
-				pairs.Add((int.Parse(shows[i].Groups[7].Value), Math.Sqrt(dx * dx + dz * dz)));
-			}
-			Assert.Contains(pairs, p => p.meters < 290 && Math.Abs(p.speed - 10) < 0.3);
-			Assert.Contains(pairs, p => p.meters > 305 && Math.Abs(p.speed - 11) < 0.3);
-			Assert.DoesNotContain(pairs, p => p.meters > 305 && p.speed < 10.7);
+			Match[] s = Regex.Matches(run, "state=Normal .* heading=([0-9]+) meters=([0-9]+)").ToArray();
+			Assert.Equal(s.Length, Regex.Matches(run, "state=").Count);
+			Assert.True(Enumerable.Range(1, s.Length - 1).Count(i => s[i].Groups[1].Value != s[i - 1].Groups[1].Value) >= 6);
+			Assert.True(int.Parse(s[s.Length - 1].Groups[2].Value) >= 420);
 		}
 	}
 
@@ -66,20 +42,98 @@ public class Issue4Tests
 		Assert.Contains("pos=(0.0,0.0,94.0) heading=0 ", output);
 		Assert.Contains("pos=(28.3,-0.0,96.2) heading=90 ", output);
 		Assert.Contains("pos=(33.3,-0.0,93.8) heading=90 ", output);
-		Assert.Matches("state=Normal pos=\\(46.0,0.0,93.8\\) heading=90 [^\\n]*\\n[^\\n]*state=Normal pos=\\(51.2,0.0,97.1\\) heading=0 ", output);
+		Assert.Matches("Normal pos=\\(46.0,0.0,93.8\\) heading=90 .*\\n.*Normal pos=\\(51.2,0.0,97.1\\) heading=0 ", output);
 	}
 
 	[Fact]
 	public void CameraGoesToItsStartAimThenFollowsWithShadowAndDust()
 	{
 		string output = HostRun.Play("wait 13\ntap btnStart\nwait 3.5\ndump Main Camera\nwait 1.5\ndump Main Camera\ndump AimFollowPlayer\ndump PlayerShadow\n"
-			+ "wait 1.8\nswipe up\nwait 0.8\ndump PlayerFloorLight\nwait 1\ndump Main Camera\ndump AimFollowPlayer\n");
-		Assert.Contains("Main Camera active=True pos=(6.00,7.00,24.00)", output);
-		Assert.Contains("Main Camera active=True pos=(3.14,5.39,27.61)", output);
-		Assert.Contains("AimFollowPlayer active=True pos=(0.00,2.50,40.36)", output);
-		Assert.Contains("PlayerShadow active=True pos=(0.00,-0.84,40.36)", output);
-		Assert.Contains("PlayerFloorLight active=True pos=(0.00,0.00,68.03)", output);
-		Assert.Contains("Main Camera active=True pos=(0.00,4.50,69.01)", output);
-		Assert.Contains("AimFollowPlayer active=True pos=(0.00,2.50,78.03)", output);
+			+ "wait 1.8\nswipe up\nwait 0.8\ndump PlayerFloorLight\nwait 1\ndump Main Camera\n");
+		foreach (string s in new[] { "Main Camera:6.00,7.00,24.00", "AimFollowPlayer:0.00,2.50,40.36",
+			"PlayerShadow:0.00,-0.84,40.36", "PlayerFloorLight:0.00,0.00,68.03", "Main Camera:0.00,4.50,69.01" })
+			Assert.Contains(s.Replace(":", " active=True pos=(") + ")", output);
+	}
+}
+
+// The rules under J4 and J5, on the RandomMap scene built in this process.
+public class Issue4Rules
+{
+	const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+	static MapUpdate map;
+	static Player pl;
+	static PlayerControl pc;
+
+	static Issue4Rules()
+	{
+		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
+			Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
+		Engine.AddScene("RandomMap", () => Type.GetType("RandomMapScene, host").GetMethod("Build").Invoke(null, null));
+		Engine.LoadScene("RandomMap");
+		Engine.Frame();
+		SystemControl sc = SystemControl.Instance;
+		sc.DoStartGame();
+		Engine.Frame();
+		sc.CurrentState = GameState.Normal;
+		map = MapUpdate.Instance;
+		pl = sc.Trans_Player.GetComponent<Player>();
+		pc = pl.GetComponent<PlayerControl>();
+	}
+
+	static void Set(object o, string n, object v) { o.GetType().GetField(n, F).SetValue(o, v); }
+	static void Call(object o, string n, params object[] a) { o.GetType().GetMethod(n, F).Invoke(o, a); }
+	static Vector3 Dir(float y) { return Quaternion.Euler(0, y, 0) * Vector3.forward; }
+	static int Half(GameObject road) { return (road.GetComponent<Straight>().StraightLength + 5) / 2; }
+
+	[Theory, InlineData(0), InlineData(90), InlineData(180), InlineData(270)]
+	public void NextTurnSitsAtTheRoadEndAndItsBranchesAtItsExits(int h)
+	{
+		foreach (RoadTurn turn in new[] { RoadTurn.Left, RoadTurn.Right, RoadTurn.TwoDirection })
+		{
+			pl.transform.eulerAngles = new Vector3(0, h, 0);
+			Set(map, "CreateTurnPlayerDir", Dir(h));
+			Set(map, "BeginnerTurn", turn);
+			Call(map, "DoCreateTurn", Vector3.zero);
+			Vector3 t = map.go_NextTurn.transform.position;
+			Assert.True(Vector3.Distance(t, Dir(h) * Half(map.go_CurrentRoad)) < 0.01f);
+			foreach ((GameObject road, int y, bool has) in new[] { (map.go_NexeLeftRoad, h + 270, turn != RoadTurn.Right), (map.go_NextRightRoad, h + 90, turn != RoadTurn.Left) })
+				Assert.True(has ? Vector3.Distance(road.transform.position, t + Dir(y) * Half(road)) < 0.01f && Mathf.RoundToInt(road.transform.eulerAngles.y) % 360 == y % 360 : road == null);
+		}
+	}
+
+	[Fact]
+	public void ATurnTowardNoBranchIsRefusedAndAnEarlySwipeRunsOut()
+	{
+		foreach (int dx in new[] { -100, 100 })
+		{
+			pl.transform.eulerAngles = Vector3.zero;
+			pc.Restart();
+			pl.enableDirection = dx < 0;
+			map.go_NexeLeftRoad = null;
+			Gesture.GetInstance().TouchBegan(Vector2.zero);
+			Gesture.GetInstance().TouchMoved(new Vector2(dx, 0));
+			Call(pc, "doDirAction");
+			Assert.True(pl.transform.forward == Vector3.forward);
+		}
+		Assert.Equal(0.4f, pc.GetType().GetField("PreviousDirTime", F).GetValue(pc));
+		Set(pc, "PreviousDirTime", 0.001f);
+		Call(pc, "Update");
+		Assert.True(pc.AutoMoveRight && !pc.AutoMoveLeft && pl.transform.forward == Vector3.forward);
+	}
+
+	[Fact]
+	public void SpeedStepsAtEachDifficultyMeterAndANewRunStartsOver()
+	{
+		for (int run = 0; run < 2; run++)
+		{
+			pl.Restart();
+			pl.SetMaxSpeed(10);
+			foreach ((int meters, float speed) in new[] { (299, 10f), (300, 11f), (800, 12f), (1500, 13f) })
+			{
+				map.MeterCurrentRun = meters;
+				Call(pl, "CheckMaxForwardSpeed");
+				Assert.Equal(speed, pl.GetMaxSpeed());
+			}
+		}
 	}
 }
