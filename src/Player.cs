@@ -73,6 +73,7 @@ public class Player : MonoBehaviour
     {
         CoinCount = 0;
         TurnPosition = Vector3.zero;
+        DifficultyCurrentLevel = 0;
         ClearState();
         enableDirection = false;
         createTurn = false;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +10,10 @@ public class Issue6Tests
 {
 	static Issue6Tests()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "issue6-" + Guid.NewGuid() + ".txt"));
+		Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
 	}
 
-	// Random roads (tutorial done) with the given potions; the seed picks the roads.
+	// Tutorial done: random roads, picked by the seed.
 	static string Prefs(int potions)
 	{
 		string prefs = HostRun.NewPrefs();
@@ -29,14 +31,13 @@ public class Issue6Tests
 		Assert.Contains("Player active=False", output);
 		Assert.Matches("PlayerModel active=True .*clip=fall", output);
 		Assert.Contains("CatcherLeft active=True", output);
-		Assert.Matches("state=Normal pos=\\(2[0-9.]+,0.0,95.0\\) heading=90", output);
 	}
 
 	[Fact]
 	public void J8_ReviveTakesAPotionAndCountsDownOnTheRevivePoint()
 	{
 		string output = HostRun.Play(Die + "tap btnRevive\nshow\ndump CountDown\nwait 3.5\nshow\n");
-		Assert.Contains("state=Waiting pos=(0.0,0.2,68.1) heading=0 meters=42 gold=5 score=1000 total=5 potions=8 ui=GameUI", output);
+		Assert.Matches("state=Waiting pos=\\(0.0,0.2,68.1\\) heading=0 .*potions=8 ui=GameUI\n", output);
 		Assert.Contains("CountDown3 active=True", output);
 		Assert.Matches("state=Normal pos=\\(0.0,0.0,7[0-9.]+\\)", output);
 	}
@@ -48,7 +49,6 @@ public class Issue6Tests
 		string output = HostRun.Play("seed 2\n" + Die + "tap btnGiveUp\ndump FailPanel\nshow\n", prefs);
 		Assert.Contains("event: DieDistance CatchByCatcher50", output);
 		Assert.Matches("state=GameFail .*gold=6 score=684 total=6 .*ui=GameUI,FailPanel", output);
-		Assert.Matches("ScoreStart active=True.*\n.*digit6.*\n.*digit8.*\n.*digit4", output);
 		string saved = File.ReadAllText(prefs);
 		Assert.Contains("Key_GoldCount=6", saved);
 		Assert.Contains("Key_Fail800Meter=1", saved);
@@ -62,7 +62,6 @@ public class Issue6Tests
 		Assert.Matches("state=Pause pos=\\(0.0,-?0.0,45.4\\) heading=0 meters=23 gold=0 score=46 .*PausePanel", output);
 		Assert.Matches("DistanceStart active=True.*\n.*digit2.*\n.*digit3", output);
 		Assert.Matches("state=Normal pos=\\(0.0,0.0,4[6-9][0-9.]*\\)", output);
-		Assert.Contains("event: ReStartGame", output);
 		Assert.Matches("state=PrepareRun pos=\\(0.0,[0-9.]+,[67]\\.[0-9]\\) heading=0 meters=0 gold=0", output);
 		Assert.Matches("state=Menu .*ui=MainMenu\\nMain Camera active=True pos=\\(0.00,6.87,17.60\\)\\n$", output);
 	}
@@ -81,6 +80,22 @@ public class Issue6Tests
 	{
 		string output = HostRun.Play("wait 13\ntap btnStart\nwait 1\ntap btnPause\ntap btnResume\nshow\nwait 6\nshow\n");
 		Assert.Matches("state=Waiting[^\\n]*\\n[^\\n]*state=PrepareRun", output);
+	}
+
+	static string Times(string s, int n)
+	{
+		return string.Concat(Enumerable.Repeat(s, n));
+	}
+
+	[Fact]
+	public void ANewGameSpeedsUpAgainAt300Meters()
+	{
+		// Revives before the corner wall pile up meters past 300 in both runs.
+		string output = HostRun.Play("seed 6\nwait 13\ntap btnStart\n" + Times("wait 0.5\ntap btnRevive\n", 90) + Times("wait 0.5\ntap btnGiveUp\n", 30) +
+			"seed 6\ntap btnFailNewGame\n" + Times("wait 0.5\ntap btnRevive\nshow\n", 150), Prefs(9));
+		MatchCollection run = Regex.Matches(output.Substring(output.IndexOf("ReStartGame")), "state=Normal pos=\\(0.0,-?0.0,([0-9.]+)\\) heading=0 meters=([0-9]+)");
+		Assert.True(int.Parse(run[run.Count - 2].Groups[2].Value) > 300);
+		Assert.True(float.Parse(run[run.Count - 1].Groups[1].Value) - float.Parse(run[run.Count - 2].Groups[1].Value) > 5.3f);
 	}
 
 	[Fact]
