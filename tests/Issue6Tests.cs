@@ -36,9 +36,10 @@ public class Issue6Tests
 	[Fact]
 	public void J8_ReviveTakesAPotionAndCountsDownOnTheRevivePoint()
 	{
-		string output = HostRun.Play(Die + "tap btnRevive\nshow\ndump CountDown\nwait 3.5\nshow\n");
+		string output = HostRun.Play(Die + "tap btnRevive\nshow\ndump CountDown\ndump DragCountPos\nwait 3.5\nshow\n");
 		Assert.Matches("state=Waiting pos=\\(0.0,0.2,68.1\\) heading=0 .*potions=8 ui=GameUI\n", output);
 		Assert.Contains("CountDown3 active=True", output);
+		Assert.Contains("digit8(Clone) active=True", output);
 		Assert.Matches("state=Normal pos=\\(0.0,0.0,7[0-9.]+\\)", output);
 	}
 
