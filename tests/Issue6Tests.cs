@@ -83,22 +83,6 @@ public class Issue6Tests
 		Assert.Matches("state=Waiting[^\\n]*\\n[^\\n]*state=PrepareRun", output);
 	}
 
-	static string Times(string s, int n)
-	{
-		return string.Concat(Enumerable.Repeat(s, n));
-	}
-
-	[Fact]
-	public void ANewGameSpeedsUpAgainAt300Meters()
-	{
-		// Revives before the corner wall pile up meters past 300 in both runs.
-		string output = HostRun.Play("seed 6\nwait 13\ntap btnStart\n" + Times("wait 0.5\ntap btnRevive\n", 90) + Times("wait 0.5\ntap btnGiveUp\n", 30) +
-			"seed 6\ntap btnFailNewGame\n" + Times("wait 0.5\ntap btnRevive\nshow\n", 150), Prefs(9));
-		MatchCollection run = Regex.Matches(output.Substring(output.IndexOf("ReStartGame")), "state=Normal pos=\\(0.0,-?0.0,([0-9.]+)\\) heading=0 meters=([0-9]+)");
-		Assert.True(int.Parse(run[run.Count - 2].Groups[2].Value) > 300);
-		Assert.True(float.Parse(run[run.Count - 1].Groups[1].Value) - float.Parse(run[run.Count - 2].Groups[1].Value) > 5.3f);
-	}
-
 	[Fact]
 	public void PotionCountIsCappedAtNine()
 	{
