@@ -26,8 +26,9 @@ public class Issue7Tests
 	[Fact]
 	public void EveryLoggedEventIsPrinted()
 	{
-		string o = HostRun.Play("wait 13\ntap btnBuyGold\ntap btnGetMoneyDirect\ntap btnCloseBuyGold\ntap btnStart\nwait 1\n");
+		string o = HostRun.Play("wait 13\ntap btnBuyGold\ntap btnGetMoneyDirect\ntap btnCloseBuyGold\ntap btnStart\nwait 10\ntap btnRevive\nwait 9\ntap btnGiveUp\ntap btnFailNewGame\n");
 		Assert.Contains("event: JiFei_ShowBuyGold ShowBuyGoldForm\nbilling: 2 BuyGold 2 unpaid\nevent: JiFei_BuyGoldSucess DirectBuyGoldSucess\nevent: StartGame StartGameFormMainMenu\n", o);
+		Assert.Contains("event: ReviveDistance 50\nevent: DieDistance ShiQiaoTiao100\nevent: ReStartGame RestartGame\n", o);
 	}
 
 	static SystemControl Game()
@@ -85,6 +86,11 @@ public class Issue7Tests
 		Engine.Frame();
 		Assert.Equal(GameState.ActivateGame, sc.CurrentState);
 		Assert.True(sc.ActiveGameForm.active);
+		for (int i = 0; i < 30; i++)
+			Engine.Frame();
+		float z = sc.Trans_Player.position.z;
+		Engine.Frame();
+		Assert.Equal(z, sc.Trans_Player.position.z);
 		int gold = dm.GetTotalGoldCount();
 		sc.AndroidPlugin.billingPointCB("31");
 		Assert.False(dm.IsActived());
@@ -93,8 +99,8 @@ public class Issue7Tests
 		Assert.True(dm.IsActived());
 		Assert.Equal(gold + 20000, dm.GetTotalGoldCount());
 		Assert.False(sc.ActiveGameForm.active);
-		float z = sc.Trans_Player.position.z;
-		Engine.Frame();
+		for (int i = 0; i < 30; i++)
+			Engine.Frame();
 		Assert.Equal(GameState.Normal, sc.CurrentState);
 		Assert.True(sc.Trans_Player.position.z > z);
 	}
