@@ -151,14 +151,14 @@ static class Program
 				s.AppendFormat(" meters={0} gold={1} score={2}", st.CurrentMeter, st.CurrentGoldCount, st.CurrentScore);
 			DataManager dm = DataManager.GetInstance();
 			s.AppendFormat(" total={0} potions={1}", dm.GetTotalGoldCount(), dm.GetCurrentDragCount());
+			if (RenderSettings.fog)
+				s.AppendFormat(" fog={0:0.000}", RenderSettings.fogDensity);
 			List<string> shown = new List<string>();
 			GameObject[] panels = { sc.Menu ? sc.Menu.gameObject : null, sc.GameUI, sc.HelpUI, sc.GamePauseUI, sc.GameFailUI, sc.StoreUI, sc.QueryRevive, sc.QueryBuyDragUI, sc.MoneyTipForm, sc.MoneyTipForm_DirectBuy, sc.ActiveGameForm };
 			foreach (GameObject panel in panels)
 				if (panel && panel.active)
 					shown.Add(panel.name);
 			s.Append(" ui=" + string.Join(",", shown));
-			if (RenderSettings.fog)
-				s.AppendFormat(" fog={0:0.000}", RenderSettings.fogDensity);
 		}
 		return s.ToString();
 	}
