@@ -1,6 +1,5 @@
 // The host's helpers for building scene objects in code (placeholders, no art).
 using System;
-using System.Reflection;
 using UnityEngine;
 
 static class Build
@@ -63,15 +62,6 @@ static class Build
 	{
 		Engine.MakePrefab(go);
 		return go;
-	}
-
-	// Sets a field of any visibility, as the scene file would.
-	public static void Set(object target, string field, object value)
-	{
-		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-		if (f == null)
-			throw new ArgumentException(target.GetType().Name + " has no field " + field);
-		f.SetValue(target, value);
 	}
 
 	// The first object of the running scene with that name, or null.

@@ -269,13 +269,10 @@ static class RandomMapScene
 		return go;
 	}
 
-	// FogMesh adds a MeshFilter and a MeshRenderer and uses the first of each: these, with a mesh
-	// made, as the engine makes one when a new filter's mesh is read.
+	// FogMesh adds its own MeshFilter and MeshRenderer.
 	static FogMesh Fog(string name, GameObject parent, Vector3 pos, bool transition)
 	{
 		GameObject go = global::Build.Obj(name, parent, pos);
-		go.AddComponent<MeshFilter>().mesh = new Mesh();
-		go.AddComponent<MeshRenderer>();
 		FogMesh fog = go.AddComponent<FogMesh>();
 		fog.FogStartY = -8;
 		Material m = new Material(Shader.Find("Particles/Alpha Blended"));

@@ -70,12 +70,6 @@ static class Roads
 			sys.BaoXiang = chest;
 		if (sys.GameObjectGoldAnim == null)
 			sys.GameObjectGoldAnim = eat;
-		if (sys.CoinMaterial_Yellow == null)
-		{
-			sys.CoinMaterial_Yellow = CoinMaterial("CoinYellow");
-			sys.CoinMaterial_Red = CoinMaterial("CoinRed");
-			sys.CoinMaterial_Blue = CoinMaterial("CoinBlue");
-		}
 
 		// Straights: one letter a 5 m slot (see Road), q/m/t the road type of each slot.
 		GameObject[] shiQiao = {
@@ -304,14 +298,6 @@ static class Roads
 	static void Ground(GameObject parent, float z0, float z1, float halfWidth)
 	{
 		Box("Ground", parent, new Vector3(0, -0.5f, (z0 + z1) / 2), new Vector3(2 * halfWidth, 1, z1 - z0), false, null);
-	}
-
-	static Material CoinMaterial(string name)
-	{
-		Material m = new Material(Shader.Find("Diffuse"));
-		m.name = name;
-		m.mainTexture = global::Build.Tex(name);
-		return m;
 	}
 
 	static GameObject Obj(string name, GameObject parent, Vector3 pos)
