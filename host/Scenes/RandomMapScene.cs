@@ -185,11 +185,7 @@ static class RandomMapScene
 
 		map.SystemControlIns = sc;
 		map.PlayerControl = pc;
-		map.BeginnerCtrl = beginner;
 		map.StartScence = start;
-		map.CleanExpired = true;
-		map.ScenceDiffcultyCfgs = new ScenceCfg[] { scenceCfg };
-		map.ScenceDiffcultyMeters = new int[] { 0 };
 
 		player.BeginnerIns = beginner;
 		player.StartPosition = PlayerStart;
