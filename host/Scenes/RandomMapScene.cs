@@ -21,7 +21,7 @@ static class RandomMapScene
 		AndroidPlugins plugin = sysGo.AddComponent<AndroidPlugins>();
 		MusicManager music = sysGo.AddComponent<MusicManager>();
 		sysGo.AddComponent<RoadUnitConfig>();
-		ScenceCfg scenceCfg = sysGo.AddComponent<ScenceCfg>();
+		sysGo.AddComponent<ScenceCfg>();
 		MapUpdate map = sysGo.AddComponent<MapUpdate>();
 
 		Sounds(music, sc);
