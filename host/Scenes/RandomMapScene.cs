@@ -101,12 +101,9 @@ static class RandomMapScene
 		GameObject catcherLeft = Catcher("CatcherLeft", PlayerLocationAlign.Left, sc, playerGo, shadow);
 		GameObject catcherRight = Catcher("CatcherRight", PlayerLocationAlign.Right, sc, playerGo, shadow);
 
-		// The tutorial; its roads and turns are set by Roads.Build, its hints by the UI.
+		// The tutorial; its roads, turns and hints are set by Roads.Build.
 		GameObject beginnerGo = global::Build.Obj("Beginner", null, Vector3.zero);
 		Beginner beginner = beginnerGo.AddComponent<Beginner>();
-		beginner.BeginnerRoads = new System.Collections.Generic.List<GameObject>();
-		beginner.TurnList = new System.Collections.Generic.List<RoadTurn>();
-		beginner.GestureDirections = new System.Collections.Generic.List<GestureDirection>();
 
 		// Water tiles (WATER triggers) below the floor, kept around the player by WaterManager.
 		GameObject waterGo = global::Build.Obj("WaterManager", null, Vector3.zero);

@@ -96,8 +96,6 @@ static class RandomMapUI
 		ciTie.MainCamera = mainCam;
 		ciTie.GO_Player = playerGo;
 
-		Hints(ui);
-
 		GameObject goldAnim = Prefab(global::Build.Quad("BaoXiangGoldAnim", null, PlanePoint()));
 		global::Build.Clips(goldAnim, "goldanim", 1f);
 
@@ -114,24 +112,11 @@ static class RandomMapUI
 		sc.ActiveGameForm = activate;
 		sc.DaoShu = daoShu;
 		sc.CiTieEffectAnim = ciTie.gameObject;
-		if (sc.Statics3dIns == null)
-			sc.Statics3dIns = statsGo.GetComponent<Statistics3d>();
-		if (sc.GameObjectGoldAnim == null)
-			sc.GameObjectGoldAnim = goldAnim;
-		if (sc.AndroidPlugin == null)
-			sc.AndroidPlugin = plugin;
-		if (sc.MusicManagerIns == null)
-			sc.MusicManagerIns = music;
+		sc.Statics3dIns = statsGo.GetComponent<Statistics3d>();
 
 		player.CiTieAnim = ciTie.gameObject;
-		if (player.StatisticsGameObject == null)
-			player.StatisticsGameObject = statsGo;
-		if (player.BaoXiangGoldAnim == null)
-			player.BaoXiangGoldAnim = goldAnim;
-		if (player.ForeCamera == null)
-			player.ForeCamera = foreCam;
-		if (player.MainCamera == null)
-			player.MainCamera = mainCam;
+		player.StatisticsGameObject = statsGo;
+		player.BaoXiangGoldAnim = goldAnim;
 
 		// Only the main menu starts shown; SystemControl shows the rest by state.
 		foreach (GameObject go in new GameObject[] { gameUI, pause, fail, store, help, revive, buyDrag, moneyTip, buyGold, activate, ciTie.gameObject })
@@ -142,9 +127,6 @@ static class RandomMapUI
 
 	static GameObject StatisticsObject(GameObject ui, Player player)
 	{
-		foreach (GameObject go in Engine.SceneObjects())
-			if (go.GetComponent<Statistics3d>() != null)
-				return go;
 		GameObject s = global::Build.Obj("Statistics", ui, Vector3.zero);
 		Statistics3d st = s.AddComponent<Statistics3d>();
 		st.PlayerIns = player;
@@ -339,27 +321,6 @@ static class RandomMapUI
 	}
 
 	// The tutorial's gesture and phone-shake hints, when the world builder left them to the UI.
-	static void Hints(GameObject ui)
-	{
-		GameObject bg = global::Build.Find("Beginner");
-		if (bg == null)
-			return;
-		Beginner b = bg.GetComponent<Beginner>();
-		if (b == null)
-			return;
-		if (b.GestureObj == null)
-		{
-			b.GestureObj = global::Build.Quad("GestureHint", ui, new Vector3(0, -1, 0));
-			global::Build.Clips(b.GestureObj, "right", 1f, "left", 1f, "up", 1f, "down", 1f);
-		}
-		if (b.MobileObj == null)
-		{
-			b.MobileObj = global::Build.Quad("MobileHint", ui, new Vector3(0, -0.5f, 0));
-			global::Build.Clips(b.MobileObj, "mobile", 2f);
-			b.MobileObj.SetActiveRecursively(false);
-		}
-	}
-
 	static GameObject Panel(string name, GameObject ui)
 	{
 		GameObject p = global::Build.Obj(name, ui, Vector3.zero);

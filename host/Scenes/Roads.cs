@@ -64,12 +64,9 @@ static class Roads
 		glow.AddComponent<BaoXiangAnim>().Emitter = glow.AddComponent<ParticleEmitter>();
 		global::Build.Prefab(citie);
 		global::Build.Prefab(chest);
-		if (sys.CiTie == null)
-			sys.CiTie = citie;
-		if (sys.BaoXiang == null)
-			sys.BaoXiang = chest;
-		if (sys.GameObjectGoldAnim == null)
-			sys.GameObjectGoldAnim = eat;
+		sys.CiTie = citie;
+		sys.BaoXiang = chest;
+		sys.GameObjectGoldAnim = eat;
 
 		// Straights: one letter a 5 m slot (see Road), q/m/t the road type of each slot.
 		GameObject[] shiQiao = {
@@ -128,16 +125,10 @@ static class Roads
 		beginner.TurnList = new List<RoadTurn> { RoadTurn.Right, RoadTurn.Left, RoadTurn.Right };
 		beginner.GestureDirections = new List<GestureDirection> { GestureDirection.Top, GestureDirection.Right,
 			GestureDirection.Bottom, GestureDirection.Left, GestureDirection.Top, GestureDirection.Right };
-		if (beginner.MobileObj == null)
-		{
-			beginner.MobileObj = Quad("BeginnerMobile", beginner.gameObject, Vector3.zero);
-			global::Build.Clips(beginner.MobileObj, "mobile", 1.5f);
-		}
-		if (beginner.GestureObj == null)
-		{
-			beginner.GestureObj = Quad("BeginnerGesture", beginner.gameObject, Vector3.zero);
-			global::Build.Clips(beginner.GestureObj, "left", 1f, "right", 1f, "up", 1f, "down", 1f);
-		}
+		beginner.MobileObj = Quad("BeginnerMobile", beginner.gameObject, Vector3.zero);
+		global::Build.Clips(beginner.MobileObj, "mobile", 1.5f);
+		beginner.GestureObj = Quad("BeginnerGesture", beginner.gameObject, Vector3.zero);
+		global::Build.Clips(beginner.GestureObj, "left", 1f, "right", 1f, "up", 1f, "down", 1f);
 	}
 
 	// A straight prefab. Layout letters, one a slot: '_' floor, '.' floor and coins, 'j' jump block,

@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public static void AddScene(string name, Action build) { scenes[name] = build; }
 
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
 		public static void MakePrefab(GameObject go)
 		{
 			go.inScene = false;
@@ -192,7 +190,6 @@ namespace UnityEngine
 		public static float time;
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup;
-		public static int frameCount { get { return Engine.FrameCount; } }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
@@ -202,7 +199,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.Normal;
-		public static string loadedLevelName { get { return Engine.Scene; } }
 
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
 
@@ -242,7 +238,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine("log: " + message); }
 		public static void LogError(object message) { Console.WriteLine("log: error: " + message); }
-		public static void LogWarning(object message) { Console.WriteLine("log: warning: " + message); }
 	}
 
 	// Kept in a text file (PLAYERPREFS, else playerprefs.txt), one key=value a line.

@@ -229,8 +229,6 @@ namespace UnityEngine
 			t.name = path;
 			return t;
 		}
-
-		public static Object Load(string path, Type type) { return Load(path); }
 	}
 
 	public sealed class AnimationClip : Object
@@ -285,17 +283,6 @@ namespace UnityEngine
 				clip = c;
 		}
 
-		public int GetClipCount() { return states.Count; }
-
-		public bool Play() { return Play(clip != null ? FirstName() : "default"); }
-
-		string FirstName()
-		{
-			foreach (string n in states.Keys)
-				return n;
-			return "default";
-		}
-
 		public bool Play(string name)
 		{
 			foreach (AnimationState other in states.Values)
@@ -305,9 +292,6 @@ namespace UnityEngine
 			s.time = 0;
 			return true;
 		}
-
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
 
 		public void Stop()
 		{
@@ -327,8 +311,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		public bool IsPlaying(string name) { return State(name).Playing; }
 
 		// The clip now playing, for the host's dump.
 		public string Playing()
@@ -375,8 +357,6 @@ namespace UnityEngine
 			started = Time.realtimeSinceStartup;
 			pausedAt = -1;
 		}
-
-		public void PlayOneShot(AudioClip c) { clip = c; Play(); }
 
 		public void Stop() { playing = false; pausedAt = -1; }
 

@@ -60,12 +60,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindSceneObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -135,15 +129,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-					found.Add(c);
-			return found.ToArray();
-		}
-
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -163,8 +148,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour)
 					Engine.Call(c, methodName, value);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 	}
 
 	public class Component : Object
@@ -179,10 +162,8 @@ namespace UnityEngine
 		public Component GetComponent(string className) { return gameObject.GetComponent(className); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 
 		public Animation animation { get { return gameObject.animation; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -217,18 +198,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		public void StopAllCoroutines() { coroutines.Clear(); }
-
-		public void Invoke(string methodName, float time) { invokes.Add(new Invocation(methodName, Time.time + time, -1)); }
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			invokes.Add(new Invocation(methodName, Time.time + time, repeatRate));
 		}
-
-		public void CancelInvoke() { invokes.Clear(); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
