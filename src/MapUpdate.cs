@@ -140,6 +140,7 @@ public class MapUpdate : MonoBehaviour {
 	{
 		
 		IsBeginner = DataManager.GetInstance().IsBeginner();
+		BeginnerCtrl.ResetCurrentStep();
 		
 		RoadUnitConfig config = GetConfig();
 

@@ -888,6 +888,7 @@ public class SystemControl : MonoBehaviour {
 	public void CancelGameActiveForm()
 	{
 		HideUIGo(ActiveGameForm);
+		activeFormShowed = false;
 		
 		LoadMainMenu();
 	}

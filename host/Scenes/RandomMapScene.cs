@@ -49,7 +49,7 @@ static class RandomMapScene
 		global::Build.Quad("StartFloorTop", start, new Vector3(0, FloorTop, (floorBack + RoadStartZ) / 2)).transform.localScale = new Vector3(6, 1, RoadStartZ - floorBack);
 		global::Build.Quad("StartGateLeft", start, new Vector3(-3.5f, FloorTop + 2, 30)).transform.localScale = new Vector3(0.6f, 4, 0.6f);
 		global::Build.Quad("StartGateRight", start, new Vector3(3.5f, FloorTop + 2, 30)).transform.localScale = new Vector3(0.6f, 4, 0.6f);
-		global::Build.Box("BeginCalculate", start, new Vector3(0, FloorTop + 1.5f, 36), new Vector3(12, 5, 1), true, "BEGINCALCULATE");
+		global::Build.Box("BeginCalculate", start, new Vector3(0, FloorTop + 1.5f, RoadStartZ), new Vector3(12, 5, 1), true, "BEGINCALCULATE");
 		global::Build.Box("HideStart", start, new Vector3(0, FloorTop + 1.5f, RoadStartZ + 12.5f), new Vector3(12, 5, 1), true, "HIDESTART");
 
 		// The player.
