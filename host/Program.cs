@@ -11,7 +11,6 @@ static class Program
 	static void Main()
 	{
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-		Console.Out.Flush();
 		Engine.AddScene("Loging", LogingScene.Build);
 		Engine.AddScene("LoadingGame", LoadingGameScene.Build);
 		Engine.AddScene("RandomMap", RandomMapScene.Build);
@@ -64,9 +63,10 @@ static class Program
 				Console.WriteLine(Show());
 				break;
 			case "dump":
-				GameObject go = Build.Find(string.Join(" ", w, 1, w.Length - 1));
+				string name = string.Join(" ", w, 1, w.Length - 1);
+				GameObject go = Build.Find(name);
 				if (go == null)
-					Console.WriteLine("dump: no object " + w[1]);
+					Console.WriteLine("dump: no object " + name);
 				else
 					Dump(go, "");
 				break;

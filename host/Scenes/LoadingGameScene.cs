@@ -10,10 +10,7 @@ static class LoadingGameScene
 		global::Build.Box("Floor", null, new Vector3(0, -0.5f, 15), new Vector3(8, 1, 50), false, null);
 
 		GameObject player = global::Build.Obj("LoadingPlayer", null, Vector3.zero);
-		CharacterController cc = player.AddComponent<CharacterController>();
-		cc.height = 2;
-		cc.radius = 0.5f;
-		cc.center = new Vector3(0, 1, 0);
+		player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
 		player.AddComponent<CharacterMotor>();
 		GameObject model = global::Build.Quad("PlayerModel", player, Vector3.zero);
 		global::Build.Clips(model, "run", 0.8f, "fall", 1.2f, "tang", 1.0f, "jump", 0.8f);
@@ -40,7 +37,6 @@ static class LoadingGameScene
 		Camera uiCam = uiCamGo.AddComponent<Camera>();
 		uiCam.orthographic = true;
 		uiCam.orthographicSize = 240;
-		uiCam.clearFlags = CameraClearFlags.Depth;
 		GameObject ui = global::Build.Obj("UI", null, new Vector3(0, 1000, 0));
 
 		GameObject bar = global::Build.Quad("ProgressBar", ui, new Vector3(0, -190, 0));
@@ -88,8 +84,6 @@ static class LoadingGameScene
 		GameObject go = global::Build.Obj(name, parent, pos);
 		go.tag = "MainCamera";
 		go.transform.LookAt(lookAt);
-		Camera cam = go.AddComponent<Camera>();
-		cam.fieldOfView = 60;
-		return cam;
+		return go.AddComponent<Camera>();
 	}
 }

@@ -9,11 +9,9 @@ static class LogingScene
 		GameObject camGo = global::Build.Obj("Main Camera", null, Vector3.zero);
 		camGo.tag = "MainCamera";
 		Camera cam = camGo.AddComponent<Camera>();
-		cam.fieldOfView = 60;
 
 		GameObject root = global::Build.Obj("Loging", null, Vector3.zero);
 		Loging loging = root.AddComponent<Loging>();
-		loging.PreloadGameScence = false;
 		loging.MainCamera = cam;
 
 		// Aim positions and sizes; steps 3 to 5 start 2 lower, step 6 fades and zooms in.
@@ -25,14 +23,10 @@ static class LogingScene
 		steps[4] = Step(root, "Step4_LeftTurn", new Vector3(-4, 0.5f, 10), new Vector3(2.5f, 2.5f, 1));
 		steps[5] = Step(root, "Step5_RightTurn", new Vector3(1.5f, 0.5f, 10), new Vector3(2.5f, 2.5f, 1));
 		steps[6] = Step(root, "Step6_Cart", new Vector3(5, 0.5f, 10), new Vector3(3, 2, 1));
-		steps[6].renderer.material.shader = Shader.Find("Particles/Alpha Blended");
 		steps[6].renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f));
 		loging.Go_Steps = steps;
 
-		GameObject change = global::Build.Obj("ScenceChange", null, Vector3.zero);
-		ScenceChange sc = change.AddComponent<ScenceChange>();
-		sc.CurrentScenceIndex = ScenceChange.LogingIndex;
-		sc.GameObjects = new GameObject[0];
+		global::Build.Obj("ScenceChange", null, Vector3.zero).AddComponent<ScenceChange>();
 	}
 
 	static GameObject Step(GameObject root, string name, Vector3 pos, Vector3 scale)

@@ -32,14 +32,9 @@ static class RandomMapScene
 		camGo.tag = "MainCamera";
 		camGo.transform.eulerAngles = new Vector3(8.3f, 180, 0);
 		Camera mainCam = camGo.AddComponent<Camera>();
-		mainCam.fieldOfView = 60;
-		mainCam.farClipPlane = 1000;
 
 		GameObject foreGo = global::Build.Obj("ForeCamera", null, new Vector3(0, 1000, 0));
 		Camera foreCam = foreGo.AddComponent<Camera>();
-		foreCam.fieldOfView = 60;
-		foreCam.clearFlags = CameraClearFlags.Depth;
-		foreCam.depth = 1;
 
 		// The start area: the floor up to where the first road begins, the mark that starts
 		// the meters (and the camera follow), and the mark on the first road that hides it all.
@@ -55,12 +50,8 @@ static class RandomMapScene
 		// The player.
 		GameObject playerGo = global::Build.Obj("Player", null, PlayerStart);
 		playerGo.tag = "PLAYER";
-		CharacterController cc = playerGo.AddComponent<CharacterController>();
-		cc.height = 2;
-		cc.radius = 0.5f;
-		cc.center = new Vector3(0, 1, 0);
-		CharacterMotor motor = playerGo.AddComponent<CharacterMotor>();
-		motor.movement.maxForwardSpeed = 10;
+		playerGo.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+		playerGo.AddComponent<CharacterMotor>();
 		Player player = playerGo.AddComponent<Player>();
 		PlayerControl pc = playerGo.AddComponent<PlayerControl>();
 
@@ -68,12 +59,10 @@ static class RandomMapScene
 		GameObject model = global::Build.Quad("PlayerModel", playerGo, Vector3.zero);
 		model.transform.localScale = new Vector3(1, 2, 1);
 		global::Build.Clips(model, "run", 0.8f, "jump", 0.6f, "tang", 0.8f, "fall", 1.0f);
-		GameObject dustPos = global::Build.Obj("DustPosition", playerGo, Vector3.zero);
 
 		// The landing dust follows the player while its sprite plays, then hides itself.
 		GameObject dustGo = global::Build.Quad("PlayerFloorLight", null, new Vector3(PlayerStart.x, FloorTop, PlayerStart.z));
-		PackedSprite dustSprite = dustGo.AddComponent<PackedSprite>();
-		dustSprite.AnimLengths = new float[] { 0.5f };
+		dustGo.AddComponent<PackedSprite>();
 		PlayerFloorLight dust = dustGo.AddComponent<PlayerFloorLight>();
 		dust.Player = playerGo;
 		dustGo.active = false;
@@ -90,7 +79,6 @@ static class RandomMapScene
 		smart.Target = aimGo.transform;
 		smart.Player = playerGo.transform;
 		smart.SystemControlIns = sc;
-		smart.MusicManagerIns = music;
 
 		// Shadows: the player's (PlayerShadow sets its own height), one under each catcher.
 		GameObject shadowGo = global::Build.Quad("PlayerShadow", null, new Vector3(PlayerStart.x, -0.84f, PlayerStart.z));
@@ -128,8 +116,8 @@ static class RandomMapScene
 
 		// Fog walls rise from the water ahead and the far background stands behind them; both
 		// go along with the aim, which keeps the player's place and heading.
-		FogMesh fog = Fog("Fog", aimGo, new Vector3(0, -4.5f, 70), false);
-		FogMesh fogTransition = Fog("FogTransition", aimGo, new Vector3(0, -4.5f, 45), true);
+		Fog("Fog", aimGo, new Vector3(0, -4.5f, 70), false);
+		Fog("FogTransition", aimGo, new Vector3(0, -4.5f, 45), true);
 
 		GameObject far = global::Build.Quad("FarScence", aimGo, new Vector3(0, 0, 140));
 		far.transform.localScale = new Vector3(400, 60, 1);
@@ -165,7 +153,6 @@ static class RandomMapScene
 		change.GameObjects = new GameObject[0];
 
 		// Wiring.
-		sc.Fogs = new FogMesh[] { fog, fogTransition };
 		sc.WaterMgrIns = water;
 		sc.NormalCamera = smart;
 		sc.Trans_Player = playerGo.transform;
@@ -182,29 +169,22 @@ static class RandomMapScene
 
 		map.SystemControlIns = sc;
 		map.PlayerControl = pc;
-		map.StartScence = start;
 
 		player.BeginnerIns = beginner;
-		player.StartPosition = PlayerStart;
-		player.StartAngle = Vector3.zero;
 		player.SystemControlCmp = sc;
 		player.MusicManagerIns = music;
 		player.MainCamera = mainCam;
 		player.ForeCamera = foreCam;
-		player.AimFollowPlayerIns = aim;
 		player.MapManager = map;
 		player.DifficultySpeeds = new float[] { 10, 11, 12, 13, 14, 15 };
 		player.DifficultyMeters = new int[] { 0, 300, 800, 1500, 2500, 4000 };
 
 		pc.LookAtPlayerCamera = mainCam;
-		pc.TransformCamera = mainCam;
 		pc.Model = model;
 		pc.Dust = dust;
-		pc.DustPostion = dustPos;
 		pc.SystemControlCmp = sc;
 		pc.Player = player;
 		pc.MusicMangerIns = music;
-		pc.AudioSources = new AudioSource[0];
 
 		Roads.Build(sysGo, beginner);
 		RandomMapUI.Build();
@@ -218,7 +198,6 @@ static class RandomMapScene
 		music.Audio_Runs = new AudioClip[4];
 		for (int i = 0; i < music.Audio_Runs.Length; i++)
 			music.Audio_Runs[i] = global::Build.Sound("run" + i, 0.25f);
-		music.Audio_Run = music.Audio_Runs[0];
 		music.Audio_Golds = new AudioClip[5];
 		for (int i = 0; i < music.Audio_Golds.Length; i++)
 			music.Audio_Golds[i] = global::Build.Sound("gold" + i, 0.3f);
@@ -263,11 +242,10 @@ static class RandomMapScene
 	}
 
 	// FogMesh adds its own MeshFilter and MeshRenderer.
-	static FogMesh Fog(string name, GameObject parent, Vector3 pos, bool transition)
+	static void Fog(string name, GameObject parent, Vector3 pos, bool transition)
 	{
 		GameObject go = global::Build.Obj(name, parent, pos);
 		FogMesh fog = go.AddComponent<FogMesh>();
-		fog.FogStartY = -8;
 		Material m = new Material(Shader.Find("Particles/Alpha Blended"));
 		m.mainTexture = global::Build.Tex(name);
 		fog.FogMaterial = m;
@@ -279,7 +257,6 @@ static class RandomMapScene
 		fog.ySize = 5;
 		fog.Alpha_yLength = 4;
 		fog.Alpha_ySize = 2;
-		return fog;
 	}
 
 	static void FireAt(string name, Vector3 pos, Player player)

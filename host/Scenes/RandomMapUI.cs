@@ -43,7 +43,7 @@ static class RandomMapUI
 
 		GameObject mainMenu = MainMenu(ui);
 		GameObject gameUI = GameUI(ui, statsGo.GetComponent<Statistics3d>());
-		GameObject pause = ScorePanel("PausePanel", ui, statsGo.GetComponent<Statistics3d>(), player);
+		GameObject pause = ScorePanel("PausePanel", ui, statsGo.GetComponent<Statistics3d>());
 		Button3D("Btn3DResume", pause, new Vector3(0, -0.3f, 0), "BTNRETURNGAME");
 		Button3D("Btn3DMainMenu", pause, new Vector3(-2.5f, -1.5f, 0), "BTNMAINMENU");
 		Button3D("Btn3DNewGame", pause, new Vector3(2.5f, -1.5f, 0), "BTNNEWGAME");
@@ -51,7 +51,7 @@ static class RandomMapUI
 		Ez("btnMainMenu", pause, new Vector3(-2.5f, -2.2f, 0), "PauseReturnMainmenu");
 		Ez("btnNewGame", pause, new Vector3(2.5f, -2.2f, 0), "PauseNewGame");
 
-		GameObject fail = ScorePanel("FailPanel", ui, statsGo.GetComponent<Statistics3d>(), player);
+		GameObject fail = ScorePanel("FailPanel", ui, statsGo.GetComponent<Statistics3d>());
 		Button3D("Btn3DFailMainMenu", fail, new Vector3(-2.5f, -1.5f, 0), "BTNMAINMENU");
 		Button3D("Btn3DFailNewGame", fail, new Vector3(2.5f, -1.5f, 0), "BTNNEWGAME");
 		Ez("btnFailMainMenu", fail, new Vector3(-2.5f, -2.2f, 0), "PauseReturnMainmenu");
@@ -130,16 +130,13 @@ static class RandomMapUI
 		GameObject s = global::Build.Obj("Statistics", ui, Vector3.zero);
 		Statistics3d st = s.AddComponent<Statistics3d>();
 		st.PlayerIns = player;
-		st.ForeCamera = foreCam;
 		st.Prefab_NumberIns = digits[0];
 		st.Go_DistanceRight = global::Build.Obj("DistanceRight", s, new Vector3(0.3f, 0, 0));
 		st.GO_DistanceMiddle = global::Build.Obj("DistanceMiddle", s, Vector3.zero);
 		st.GO_DistanceLeft = global::Build.Obj("DistanceLeft", s, new Vector3(-0.3f, 0, 0));
 		st.Go_ScoreNumberParent = global::Build.Obj("ScoreNumbers", s, Vector3.zero);
-		st.GO_GoldRight = global::Build.Obj("GoldRight", s, new Vector3(0.3f, -0.2f, 0));
 		st.GO_GoldMiddle = global::Build.Obj("GoldMiddle", s, new Vector3(0, -0.2f, 0));
 		st.GO_GoldLeft = global::Build.Obj("GoldLeft", s, new Vector3(-0.3f, -0.2f, 0));
-		st.Go_GoldNumberParent = global::Build.Obj("GoldNumbers", s, Vector3.zero);
 		return s;
 	}
 
@@ -178,8 +175,7 @@ static class RandomMapUI
 		fore.AddComponent<PackedSprite>();
 		fore.AddComponent<ez_btnJuanZhuForeAnimCtrl>().AnimInterval = 3f;
 
-		ez.btnStart = Ez("btnStart", m, new Vector3(0, -0.6f, 0), "StartGame");
-		ez.JuanZhuBackLight = light;
+		Ez("btnStart", m, new Vector3(0, -0.6f, 0), "StartGame");
 		Ez("btnStore", m, new Vector3(-3.6f, -2.2f, 0), "StartStore");
 		Ez("btnHelp", m, new Vector3(-2.2f, -2.2f, 0), "ShowHelp");
 		Ez("btnBuyGold", m, new Vector3(3.6f, -2.2f, 0), "ShowBuyGoldDirectForm");
@@ -209,7 +205,6 @@ static class RandomMapUI
 		anchor.CurrentAnchor = AnchorState.LeftTop;
 		anchor.OffSetScreenX = 20;
 		anchor.OffSetScreenY = -10;
-		anchor.ParentScale = 1;
 		dist.BackGo = back;
 		dist.AnchorInstanceForBackground = anchor;
 		dist.LeftPos = global::Build.Obj("MeterLeftPos", back, new Vector3(-0.5f, 0, 0));
@@ -234,7 +229,6 @@ static class RandomMapUI
 		da.CurrentAnchor = AnchorState.LeftBottom;
 		da.OffSetScreenX = 10;
 		da.OffSetScreenY = 10;
-		da.ParentScale = 1;
 		Scaled(global::Build.Quad("DragIcon", drag, Vector3.zero), 0.4f, 0.4f);
 		ShowDragCount sdc = drag.AddComponent<ShowDragCount>();
 		sdc.Numbers = digits;
@@ -247,7 +241,6 @@ static class RandomMapUI
 		pa.CurrentAnchor = AnchorState.RightTop;
 		pa.OffSetScreenX = -10;
 		pa.OffSetScreenY = -90;
-		pa.ParentScale = 1;
 		Ez("btnPause", g, new Vector3(4.3f, 0.7f, 0), "StartPauseGame");
 
 		GameObject fps = global::Build.Obj("FPS", g, new Vector3(-4.3f, -1.8f, 0));
@@ -259,12 +252,11 @@ static class RandomMapUI
 	}
 
 	// Pause and fail panels: gold, distance and score drawn as digits by PauseMenu.
-	static GameObject ScorePanel(string name, GameObject ui, Statistics3d stats, Player player)
+	static GameObject ScorePanel(string name, GameObject ui, Statistics3d stats)
 	{
 		GameObject p = Panel(name, ui);
 		PauseMenu pm = p.AddComponent<PauseMenu>();
 		pm.Info = stats;
-		pm.PlayerIns = player;
 		pm.PauseNumbers = digits;
 		pm.NumberWidth = 0.25f;
 		pm.NumberHeight = 0.35f;
@@ -285,7 +277,6 @@ static class RandomMapUI
 		UIScrollList list = global::Build.Obj("StoreList", s, new Vector3(0, -0.2f, 0)).AddComponent<UIScrollList>();
 		StoreItemType[] types = { StoreItemType.BaiBaoXiang, StoreItemType.CiTie, StoreItemType.HongJinBi };
 		string[] names = { "storeChest", "storeMagnet", "storeRedGold" };
-		store.Items = new StoreItem[3];
 		for (int i = 0; i < 3; i++)
 		{
 			UIListItem row = global::Build.Obj("StoreRow" + i, list.gameObject, new Vector3(0, 1.2f - 1.2f * i, 0)).AddComponent<UIListItem>();
@@ -301,8 +292,6 @@ static class RandomMapUI
 			for (int j = 0; j < 5; j++)
 				item.Levels[j] = global::Build.Obj(names[i] + "Level" + (j + 1), go, new Vector3(-1.6f + 0.5f * j, 0, 0)).AddComponent<UIStateToggleBtn>();
 			item.NumberShowIns = Numbers(names[i] + "Price", go, new Vector3(1.8f, 0, 0));
-			item.NumberStartPosition = item.NumberShowIns.NumberPosition;
-			store.Items[i] = item;
 		}
 		return s;
 	}
@@ -320,7 +309,6 @@ static class RandomMapUI
 		return ns;
 	}
 
-	// The tutorial's gesture and phone-shake hints, when the world builder left them to the UI.
 	static GameObject Panel(string name, GameObject ui)
 	{
 		GameObject p = global::Build.Obj(name, ui, Vector3.zero);
@@ -334,9 +322,7 @@ static class RandomMapUI
 		GameObject go = global::Build.Quad(name, parent, pos);
 		go.transform.localScale = new Vector3(1.6f, 0.7f, 1);
 		go.tag = tag;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = Vector3.one;
-		box.isTrigger = true;
+		go.AddComponent<BoxCollider>().isTrigger = true;
 		Button b = go.AddComponent<Button>();
 		b.Menu = menu;
 		b.SystemControlIns = sc;

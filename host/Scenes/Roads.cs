@@ -36,7 +36,6 @@ static class Roads
 		units.ShiQiao_ShiZhuHua = Block("ShiQiao_ShiZhuHua", "GF_SHIQIAOHUA", 1, 3.5f);
 		units.MuQiao_ShuiChe = Block("MuQiao_ShuiChe", "GF_MUQIAOSHUICHE", 1, 3.5f);
 		units.ShiTai_ZhuZi = Block("ShiTai_ZhuZi", "GF_SHITAIZHUZI", 1, 3.5f);
-		units.ZhuangShi_HeHua = Deco("ZhuangShi_HeHua");
 		units.ZhuangShi_DengTa = Deco("ZhuangShi_DengTa");
 		units.ZhuangShi_ShuiSong = Deco("ZhuangShi_ShuiSong");
 		units.ZhuangShi_ZhuZi = Deco("ZhuangShi_ZhuZi");
@@ -66,7 +65,6 @@ static class Roads
 		global::Build.Prefab(chest);
 		sys.CiTie = citie;
 		sys.BaoXiang = chest;
-		sys.GameObjectGoldAnim = eat;
 
 		// Straights: one letter a 5 m slot (see Road), q/m/t the road type of each slot.
 		GameObject[] shiQiao = {
@@ -103,7 +101,6 @@ static class Roads
 
 		map.ScenceDiffcultyMeters = new int[] { 0, 1000 };
 		map.ScenceDiffcultyCfgs = new ScenceCfg[] { easy, hard };
-		map.ScenceDiffcultyCurrentIndex = 0;
 		map.ScenceChangeCount = 1;
 		map.CleanExpired = true;
 		map.defaultY = 0;
@@ -123,8 +120,6 @@ static class Roads
 			Road("Beginner_Slide", "q", "_D.s.G.L_", StraightUsage.None),
 			Road("Beginner_Gap", "q", "_U.g.E.R_", StraightUsage.None) };
 		beginner.TurnList = new List<RoadTurn> { RoadTurn.Right, RoadTurn.Left, RoadTurn.Right };
-		beginner.GestureDirections = new List<GestureDirection> { GestureDirection.Top, GestureDirection.Right,
-			GestureDirection.Bottom, GestureDirection.Left, GestureDirection.Top, GestureDirection.Right };
 		beginner.MobileObj = Quad("BeginnerMobile", beginner.gameObject, Vector3.zero);
 		global::Build.Clips(beginner.MobileObj, "mobile", 1.5f);
 		beginner.GestureObj = Quad("BeginnerGesture", beginner.gameObject, Vector3.zero);
@@ -236,22 +231,9 @@ static class Roads
 		Ground(go, -Half, Half, Half);
 		Box("Direction", go, new Vector3(0, 1.5f, 0), new Vector3(Width, 3, Width), true, "DIRECTION");
 		Box("WallFar", go, new Vector3(0, 0, Half + 1.25f), new Vector3(Width + 3, 6, 0.5f), true, "BARRIER");
-		List<NextRoadInfo> next = new List<NextRoadInfo>();
-		next.Add(Next(go, "NextIn", false));
-		next.Add(Next(go, "NextRight", true));
 		if (corner)
 			Box("WallSide", go, new Vector3(-Half - 1.25f, 0, 0), new Vector3(0.5f, 6, Width + 3), true, "BARRIER");
-		else
-			next.Add(Next(go, "NextLeft", true));
-		go.AddComponent<NextRoadInfos>().RoadRandomRoads = next.ToArray();
 		return global::Build.Prefab(go);
-	}
-
-	static NextRoadInfo Next(GameObject parent, string name, bool turn)
-	{
-		NextRoadInfo info = Obj(name, parent, Vector3.zero).AddComponent<NextRoadInfo>();
-		info.IsTurn = turn;
-		return info;
 	}
 
 	static GameObject Floor(string name, float halfWidth)
