@@ -113,12 +113,12 @@ public class Issue4Rules
 			Gesture.GetInstance().TouchBegan(Vector2.zero);
 			Gesture.GetInstance().TouchMoved(new Vector2(dx, 0));
 			Call(pc, "doDirAction");
-			Assert.True(pl.transform.forward == Vector3.forward);
+			Assert.True(pl.transform.TransformDirection(Vector3.forward) == Vector3.forward);
 		}
 		Assert.Equal(0.4f, pc.GetType().GetField("PreviousDirTime", F).GetValue(pc));
 		Set(pc, "PreviousDirTime", 0.001f);
 		Call(pc, "Update");
-		Assert.True(pc.AutoMoveRight && !pc.AutoMoveLeft && pl.transform.forward == Vector3.forward);
+		Assert.True(pc.AutoMoveRight && !pc.AutoMoveLeft && pl.transform.TransformDirection(Vector3.forward) == Vector3.forward);
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public struct POINTER_INFO
 {
-	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE, DRAG }
+	public enum INPUT_EVENT { NO_CHANGE, PRESS }
 
 	public INPUT_EVENT evt;
 }
@@ -44,9 +44,7 @@ public class UIButton : EZControl
 
 public class UIStateToggleBtn : EZControl
 {
-	public int StateNum;
-
-	public void SetToggleState(int s) { StateNum = s; }
+	public void SetToggleState(int s) { }
 }
 
 public class UIListItem : EZControl { }

@@ -192,8 +192,8 @@ namespace UnityEngine
 		public static float realtimeSinceStartup;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, Android }
+	public enum ThreadPriority { Normal, High }
 
 	public static class Application
 	{

@@ -4,17 +4,14 @@ using System;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public enum KeyCode { None, Escape, Menu, Space, Return, Home, LeftArrow, RightArrow, UpArrow, DownArrow }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -27,8 +24,7 @@ namespace UnityEngine
 		// The host's touch for this frame.
 		public static void SetTouch(Vector2 position, TouchPhase phase)
 		{
-			Vector2 delta = position - (Vector2)lastMouse;
-			current = new Touch[] { new Touch { position = position, phase = phase, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : delta, tapCount = 1 } };
+			current = new Touch[] { new Touch { position = position, phase = phase } };
 			lastMouse = position;
 		}
 

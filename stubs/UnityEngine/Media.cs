@@ -1,23 +1,18 @@
 // Stand-in for the Unity engine's cameras, renderers, materials, animation and audio: no rendering, no sound, timing only.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
 	public sealed class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public float depth;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor;
-		public int cullingMask = -1;
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -54,7 +49,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public bool castShadows = true;
 		public bool receiveShadows = true;
 		Material shared;
@@ -134,15 +128,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
-	{
-		public int width;
-		public int height;
-	}
+	public class Texture : Object { }
 
 	public sealed class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public sealed class Mesh : Object
@@ -151,7 +141,6 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 		public Color[] colors = new Color[0];
-		public Vector3[] normals = new Vector3[0];
 
 		public void Clear()
 		{
@@ -161,7 +150,7 @@ namespace UnityEngine
 			colors = new Color[0];
 		}
 
-		public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
+		public void RecalculateNormals() { }
 		public void RecalculateBounds() { }
 	}
 
@@ -171,7 +160,6 @@ namespace UnityEngine
 
 		// As in Unity, reading mesh gives this filter a mesh of its own.
 		public Mesh mesh { get { return shared ?? (shared = new Mesh()); } set { shared = value; } }
-		public Mesh sharedMesh { get { return shared; } set { shared = value; } }
 	}
 
 	public sealed class Light : Behaviour
@@ -179,8 +167,6 @@ namespace UnityEngine
 		// As in Unity, the intensity stays between 0 and 8.
 		float level = 1f;
 		public float intensity { get { return level; } set { level = Mathf.Clamp(value, 0, 8); } }
-		public float range = 10f;
-		public Color color = Color.white;
 	}
 
 	public sealed class GUIText : Behaviour
@@ -192,20 +178,17 @@ namespace UnityEngine
 	{
 		public Texture texture;
 		public Rect pixelInset;
-		public Color color = Color.gray;
 	}
 
 	public sealed class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public bool enabled = true;
 	}
 
 	public static class RenderSettings
 	{
 		public static bool fog;
 		public static float fogDensity = 0.01f;
-		public static Color fogColor = Color.gray;
 	}
 
 	public struct LayerMask
@@ -237,7 +220,7 @@ namespace UnityEngine
 		public AnimationClip(float length) { this.length = length; }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public sealed class AnimationState
 	{
@@ -254,13 +237,12 @@ namespace UnityEngine
 	}
 
 	// Named clips with lengths; Play restarts a clip, which plays for length/speed seconds of game time.
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		public const float PlaceholderLength = 1f;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 
 		public AnimationState this[string name] { get { return State(name); } }
 
@@ -299,8 +281,6 @@ namespace UnityEngine
 				s.enabled = false;
 		}
 
-		public void Stop(string name) { State(name).enabled = false; }
-
 		public bool isPlaying
 		{
 			get
@@ -321,8 +301,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
-
 		internal override void AfterClone()
 		{
 			Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
@@ -342,30 +320,17 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		bool playing;
 		float started;
-		float pausedAt = -1;
 
 		public void Play()
 		{
 			playing = clip != null;
 			started = Time.realtimeSinceStartup;
-			pausedAt = -1;
 		}
 
-		public void Stop() { playing = false; pausedAt = -1; }
-
-		public void Pause()
-		{
-			if (isPlaying)
-				pausedAt = Time.realtimeSinceStartup - started;
-			playing = false;
-		}
+		public void Pause() { playing = false; }
 
 		public bool isPlaying
 		{

@@ -34,7 +34,7 @@ namespace UnityEngine
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0, Below = 4 }
 
 	public sealed class CharacterController : Collider
 	{
@@ -43,7 +43,6 @@ namespace UnityEngine
 		public Vector3 center;
 		public float stepOffset = 0.3f;
 		public bool isGrounded;
-		public Vector3 velocity;
 		internal Bounds? sweptFrom;
 		internal Vector3 sweptTo;
 		internal int sweptFrame;
@@ -85,7 +84,6 @@ namespace UnityEngine
 					isGrounded = true;
 				}
 			}
-			velocity = (p - old) / Math.Max(Time.deltaTime, 1e-6f);
 			transform.position = p;
 			sweptTo = transform.position;
 			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
@@ -97,15 +95,9 @@ namespace UnityEngine
 		public bool freezeRotation;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
-	public sealed class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-	}
+	public sealed class Collision { }
 
 	public struct Bounds
 	{
