@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the program as a player would: a separate process, commands on stdin, its own PLAYERPREFS file.
 static class HostRun

@@ -1,21 +1,14 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J1 to J3, played from the start.
+// J1 to J3 and J17, played from the start.
 public class StartTests
 {
 	[Fact]
-	public void TitleOpensTheLoadingScreenOnATap()
-	{
-		string output = HostRun.Play("wait 0.5\nshow\ntap 400 240\nwait 0.2\nshow\n");
-		Assert.Contains("t=0.5 scene=Loging", output);
-		Assert.Contains("scene=LoadingGame", output);
-	}
-
-	[Fact]
-	public void LoadingScreenOpensTheGameAtTheMainMenu()
+	public void TitleAndLoadingScreenOpenTheGameAtTheMainMenu()
 	{
 		string output = HostRun.Play("tap 400 240\nwait 1\ndump ProgressRunner\nwait 3\ndump ProgressRunner\nwait 4\nshow\n");
+		Assert.Contains("scene: Loging\nscene: LoadingGame\n", output);
 		MatchCollection runner = Regex.Matches(output, "ProgressRunner active=True pos=\\((-?[0-9.]+)");
 		Assert.True(float.Parse(runner[1].Groups[1].Value) > float.Parse(runner[0].Groups[1].Value) + 100);
 		Assert.Contains("scene: RandomMap", output);
@@ -23,10 +16,14 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TappingStartBeginsARun()
+	public void StartBeginsARunAndTheCameraGoesToItsStartAimThenFollowsWithShadowAndDust()
 	{
-		string output = HostRun.Play("wait 13\ntap btnStart\nwait 0.5\nshow\n");
+		string output = HostRun.Play("wait 13\ntap btnStart\nwait 3.5667\nshow\ndump Main Camera\nwait 1.5\ndump AimFollowPlayer\ndump PlayerShadow\n"
+			+ "wait 1.8\nswipe up\nwait 0.8\ndump PlayerFloorLight\nwait 1\ndump Main Camera\n");
 		Assert.Contains("event: StartGame", output);
 		Assert.Matches("state=PrepareRun", output);
+		foreach (string s in new[] { "Main Camera:6.00,7.00,24.00", "AimFollowPlayer:0.00,2.50,40.71",
+			"PlayerShadow:0.00,-0.84,40.71", "PlayerFloorLight:0.00,0.00,68.12", "Main Camera:0.00,4.50,57.26" })
+			Assert.Contains(s.Replace(":", " active=True pos=(") + ")", output);
 	}
 }

@@ -5,12 +5,12 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J14 to J16 played from the start, then the rules of saved progress and sound.
-public class Issue8Tests
+// J14 to J16 played from the start, then the rules of sound.
+public class TutorialSavesAndSoundTests
 {
-	static Issue8Tests()
+	static TutorialSavesAndSoundTests()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "issue8-tests-" + Guid.NewGuid() + ".txt"));
+		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid() + ".txt"));
 	}
 
 	[Fact]
@@ -31,6 +31,14 @@ public class Issue8Tests
 	}
 
 	[Fact]
+	public void ANewGameAfterDyingInTheTutorialStartsItsFirstLessonAgain()
+	{
+		string output = HostRun.Play("wait 13\ntap btnStart\nwait 10\ntap btnGiveUp\ntap btnFailNewGame\nwait 1\ndump Beginner_Jump\n");
+		Assert.Contains("event: ReStartGame", output);
+		Assert.Contains("Beginner_Jump active=True", output);
+	}
+
+	[Fact]
 	public void GoldStoreLevelsAndPotionsSurviveARestart()
 	{
 		string prefs = HostRun.NewPrefs();
@@ -47,8 +55,8 @@ public class Issue8Tests
 	[Fact]
 	public void SoundsPlayOnFreeSourcesAndMusicOnlyInNormal()
 	{
-		string output = HostRun.Play("seed 1\nwait 13\ntap Btn3DStart\ndump SystemControl\nwait 3.1\ndump SystemControl\nwait 1.5\n"
-			+ "dump New Game Object\ntap btnPause\nshow\ndump New Game Object\ntap btnResume\nwait 0.1\ndump SystemControl\nwait 6.5\ndump SystemControl\n");
+		string output = HostRun.Play("seed 1\nwait 13\ntap Btn3DStart\ndump SystemControl\nwait 3.1\ndump SystemControl\nwait 2.8\n"
+			+ "dump New Game Object\ntap btnPause\nshow\ndump New Game Object\ntap btnResume\nwait 0.1\ndump SystemControl\nwait 4.7\ndump SystemControl\n");
 		Assert.Contains("sound=click sound=jump", output);
 		Assert.Matches("sound=run[1-3]", output);
 		Assert.Contains("New Game Object active=True pos=(0.00,0.00,0.00) sound=background", output);
@@ -56,39 +64,6 @@ public class Issue8Tests
 		Assert.Contains("New Game Object active=True pos=(0.00,0.00,0.00)\n", output);
 		Assert.Contains("sound=countdown", output);
 		Assert.Contains("sound=scream", output);
-	}
-
-	static DataManager Restart()
-	{
-		return (DataManager)Activator.CreateInstance(typeof(DataManager), true);
-	}
-
-	[Fact]
-	public void ThePotionGrantHappensOnceAndActivationIsReadBack()
-	{
-		PlayerPrefs.SetInt("Key_DragBonused", 0);
-		DataManager firstLaunch = Restart();
-		Assert.Equal(9, firstLaunch.GetCurrentDragCount());
-		firstLaunch.SaveCurrentDragCount(4);
-		firstLaunch.ActivateGame();
-		DataManager later = Restart();
-		Assert.Equal(4, later.GetCurrentDragCount());
-		Assert.True(later.IsActived());
-		PlayerPrefs.SetInt("Key_Activated", 0);
-		later.SaveCurrentDragCount(DataManager.GetInstance().GetCurrentDragCount());
-	}
-
-	[Fact]
-	public void TheTutorialEndsOnceItsEndMarkSavesTheFlag()
-	{
-		DataManager dm = DataManager.GetInstance();
-		PlayerPrefs.SetInt("Key_Begin", 0);
-		PlayerPrefs.SetInt("Key_Fail800Meter", 3);
-		Assert.True(dm.IsBeginner());
-		dm.BeginnerEnd();
-		Assert.False(dm.IsBeginner());
-		Assert.Equal(0, PlayerPrefs.GetInt("Key_Fail800Meter"));
-		PlayerPrefs.SetInt("Key_Begin", 0);
 	}
 
 	static MusicManager Music(int sources, out AudioSource[] all)

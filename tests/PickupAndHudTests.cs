@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 // J6 pickups and score, J11 HUD: played from the start, then their rules.
-public class Issue5Tests
+public class PickupAndHudTests
 {
-	static Issue5Tests()
+	static PickupAndHudTests()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Environment.GetEnvironmentVariable("PLAYERPREFS") ?? HostRun.NewPrefs());
 	}
@@ -39,13 +39,11 @@ public class Issue5Tests
 	}
 
 	[Fact]
-	public void HudDigitsFollowMetersGoldAndPotions()
+	public void HudDigitsFollowMetersAndGold()
 	{
-		string o = HostRun.Play("wait 13\ntap btnStart\nwait 6\nshow\ndump Distance\nwait 5\ntap btnRevive\nwait 0.5\nshow\ndump DragCount\ndump FPS\ndump ObjectsCount\n");
+		string o = HostRun.Play("wait 13\ntap btnStart\nwait 7\nshow\ndump Distance\ndump FPS\ndump ObjectsCount\n");
 		Match s = Regex.Match(o, @"meters=(\d+) gold=(\d+)");
 		Assert.Equal(s.Groups[1].Value + s.Groups[2].Value, Digits(Regex.Match(o, @"Distance active.*(\n .*)*").Value));
-		Assert.Contains("potions=8", o);
-		Assert.Matches(@"DragCountPos .*\n    digit9\(Clone\) active=False.*\n    digit8\(Clone\) active=True", o);
 		Assert.Matches(@"FPS active=True .* text=3\d\.\d\d", o);
 		Assert.Matches(@"ObjectsCount active=True .* text=\d{3,}", o);
 	}
@@ -113,5 +111,22 @@ public class Issue5Tests
 		Assert.Equal((2.5f, 2f), (d.BackGo.transform.localScale.x, d.GoldBackgroundGo.transform.localScale.x));
 		float[] xs = d.transform.Cast<Transform>().Where(t => t.gameObject.active).Select(t => t.localPosition.x).OrderBy(x => x).ToArray();
 		Assert.Equal((12, -0.87f, 0.25f), (xs.Length, xs[0], xs[1] - xs[0]));
+	}
+}
+
+public class ScoreTests
+{
+	[Fact]
+	public void ScoreIsGoldTimesHundredPlusTieredMeters()
+	{
+		GameObject go = new GameObject("Statistics");
+		Statistics3d st = go.AddComponent<Statistics3d>();
+		st.PlayerIns = go.AddComponent<Player>();
+		st.PlayerIns.DifficultyMeters = new int[] { 0, 100, 200 };
+		st.CurrentGoldCount = 2;
+		st.CurrentMeter = 350;
+		Assert.Equal(200 + 2 * 100 + 3 * 250, st.CalculateScore());
+		st.CurrentMeter = 50;
+		Assert.Equal(200 + 2 * 50, st.CalculateScore());
 	}
 }

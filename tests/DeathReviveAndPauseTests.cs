@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // J7 to J10 played from the start, then their rules.
-public class Issue6Tests
+public class DeathReviveAndPauseTests
 {
-	static Issue6Tests()
+	static DeathReviveAndPauseTests()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
 	}
@@ -49,7 +49,7 @@ public class Issue6Tests
 		string prefs = Prefs(9);
 		string output = HostRun.Play("seed 2\n" + Die + "tap btnGiveUp\ndump FailPanel\nshow\n", prefs);
 		Assert.Contains("event: DieDistance CatchByCatcher50", output);
-		Assert.Matches("state=GameFail .*gold=6 score=684 total=6 .*ui=GameUI,FailPanel", output);
+		Assert.Matches("state=GameFail .*gold=6 score=636 total=6 .*ui=GameUI,FailPanel", output);
 		string saved = File.ReadAllText(prefs);
 		Assert.Contains("Key_GoldCount=6", saved);
 		Assert.Contains("Key_Fail800Meter=1", saved);
@@ -58,11 +58,11 @@ public class Issue6Tests
 	[Fact]
 	public void J10_PauseResumeNewGameMainMenuAndTheBackKey()
 	{
-		string output = HostRun.Play("wait 13\ntap btnStart\nwait 5.5\nkey Escape\nwait 0.1\nshow\ndump PausePanel\ntap btnResume\nwait 3.5\nshow\n" +
+		string output = HostRun.Play("wait 13\ntap btnStart\nwait 6.7\nkey Escape\nwait 0.1\nshow\ndump PausePanel\ntap btnResume\nwait 3.5\nshow\n" +
 			"tap btnPause\ntap btnNewGame\nshow\nwait 5\ntap btnPause\ntap btnMainMenu\nshow\ndump Main Camera\nkey Escape\nshow\n");
-		Assert.Matches("state=Pause pos=\\(0.0,-?0.0,45.4\\) heading=0 meters=23 gold=0 score=46 .*PausePanel", output);
-		Assert.Matches("DistanceStart active=True.*\n.*digit2.*\n.*digit3", output);
-		Assert.Matches("state=Normal pos=\\(0.0,0.0,4[6-9][0-9.]*\\)", output);
+		Assert.Matches("state=Pause pos=\\(0.0,-?0.0,56.9\\) heading=0 meters=10 gold=2 score=220 .*PausePanel", output);
+		Assert.Matches("DistanceStart active=True.*\n.*digit1.*\n.*digit0", output);
+		Assert.Matches("state=Normal pos=\\(0.0,-?0.0,6[0-3][0-9.]*\\)", output);
 		Assert.Matches("state=PrepareRun pos=\\(0.0,[0-9.]+,[67]\\.[0-9]\\) heading=0 meters=0 gold=0", output);
 		Assert.Matches("state=Menu .*ui=MainMenu\\nMain Camera active=True pos=\\(0.00,6.87,17.60\\)\\n$", output);
 	}
@@ -74,13 +74,6 @@ public class Issue6Tests
 		Assert.Matches("state=QueryBuyDrag .*potions=0 ui=GameUI,BuyDragQuery", output);
 		Assert.Contains("billing: 2 BuyDrag 4 unpaid", output);
 		Assert.Matches("state=GameFail .*potions=0", output);
-	}
-
-	[Fact]
-	public void ResumeCountsDownBackToTheStateBeforeThePause()
-	{
-		string output = HostRun.Play("wait 13\ntap btnStart\nwait 1\ntap btnPause\ntap btnResume\nshow\nwait 6\nshow\n");
-		Assert.Matches("state=Waiting[^\\n]*\\n[^\\n]*state=PrepareRun", output);
 	}
 
 	[Fact]

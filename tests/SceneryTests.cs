@@ -4,8 +4,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J18: scenery; then the rules of the water tiles, the fog rows and the anchor corners.
-public class Issue9Tests
+// J18: scenery, and the meters counted from the first road's start; then the rules of the water tiles, the fog rows and the anchor corners.
+public class SceneryTests
 {
 	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
@@ -15,15 +15,15 @@ public class Issue9Tests
 	}
 
 	[Fact]
-	public void FogComesAtItsMarkAndTheWaterScrollsOnlyOnTheFailScreen()
+	public void MetersStartAtTheFirstRoadFogComesAtItsMarkAndTheWaterScrollsOnlyOnTheFailScreen()
 	{
 		string prefs = HostRun.NewPrefs();
 		File.WriteAllText(prefs, "Key_Begin=1\n");
-		string output = HostRun.Play("seed 5\nwait 13\ntap btnStart\nwait 4.5\nshow\ndump Water(Clone)\nwait 2.5\nshow\n"
+		string output = HostRun.Play("seed 5\nwait 13\ntap btnStart\nwait 5.8\nshow\ndump Water(Clone)\nwait 1.2\nshow\n"
 			+ "wait 4\ntap btnGiveUp\nwait 1\ndump Water(Clone)\nwait 1\ndump Water(Clone)\n", prefs);
-		Assert.Matches("state=Normal pos=\\(0.0,-?0.0,35.6\\) .*ui=GameUI\n", output);
-		Assert.Contains("Water(Clone) active=True pos=(-40.00,-2.00,0.00) tex=Water\n", output);
-		Assert.Matches("pos=\\(0.0,0.0,60.4\\) .* fog=0.050", output);
+		Assert.Matches("state=Normal pos=\\(0.0,-?0.0,47.8\\) heading=0 meters=1 .*ui=GameUI\n", output);
+		Assert.Contains("Water(Clone) active=True pos=(-40.00,-2.00,20.00) tex=Water\n", output);
+		Assert.Matches("pos=\\(0.0,0.0,59.8\\) .* fog=0.043", output);
 		MatchCollection uv = Regex.Matches(output, "Water\\(Clone\\) active=True pos=\\(-40.00,-2.00,40.00\\) tex=Water uv=\\(([0-9.]+)");
 		Assert.True(float.Parse(uv[1].Groups[1].Value) > float.Parse(uv[0].Groups[1].Value));
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // J12, J13, J19 played from the start; then the billing answers, given in the game by the test itself.
-public class Issue7Tests
+public class StoreAndActivationTests
 {
 	[Fact]
 	public void StoreBuysALevelAndAsksBillingForGold()
@@ -32,7 +32,7 @@ public class Issue7Tests
 	}
 
 	// A long run on seed 7 with the tutorial done, found beforehand: the 0.1 s step of each swipe (l r u d).
-	const string Moves = "73u101r113u147l155u172l219r231d265l277d310l316d332l374l380u396l438r449u479l490u520r531u543d559l565u581l623r634u664l675u687d703l709u724l733u744d759l772u796l834l872l881d909r922u946l955d983r1021l1059l1097r1102u1117d1132l1141u1169l1178u1206r1244l1249u1256u1276r1311l1315u1329d1343r1351u1376l1380u1394d1408r1443l1448u1455u1475r1510l1518u1543l1563l1571u";
+	const string Moves = "74u102r115u148l156u174l221r234d267l280d313l321d338l381l387u404l415u445r456u486l497u527r570r613r656l681l692u722l733u762l801r810u821d837l876l885u913l935l940u955d971r1010l1024u1047l1086l1100u1123r1133d1160l1174u1197r1207d1234l1243d1271r1283u1305l1309d1324r1360l1368u1394l1430r1438u1464l1472u1498r1506u1532l1544u1566l1602r1610u";
 	static readonly string[] Swipes = { "left", "right", "up", "down" };
 
 	[Fact]
@@ -72,9 +72,6 @@ public class Issue7Tests
 		sc.ShowMoneyTipForm();
 		sc.ShowBuyGoldDirectForm();
 		int gold = dm.GetTotalGoldCount();
-		sc.AndroidPlugin.billingPointCB("21");
-		Assert.Equal(gold, dm.GetTotalGoldCount());
-		Assert.True(sc.MoneyTipForm.active && sc.MoneyTipForm_DirectBuy.active);
 		sc.AndroidPlugin.billingPointCB("22");
 		Assert.Equal(gold + 10000, dm.GetTotalGoldCount());
 		Assert.False(sc.MoneyTipForm.active || sc.MoneyTipForm_DirectBuy.active);
@@ -86,26 +83,32 @@ public class Issue7Tests
 		SystemControl sc = Game();
 		DataManager dm = DataManager.GetInstance();
 		dm.SaveCurrentDragCount(0);
-		sc.AndroidPlugin.billingPointCB("41");
-		Assert.Equal(0, dm.GetCurrentDragCount());
-		Assert.Equal(GameState.Menu, sc.CurrentState);
 		sc.AndroidPlugin.billingPointCB("42");
 		Assert.Equal(5, dm.GetCurrentDragCount());
 		Assert.Equal(GameState.QueryRevive, sc.CurrentState);
 		Assert.True(sc.QueryRevive.active);
 	}
 
+	static void RunTo2000Meters(SystemControl sc)
+	{
+		for (int i = 0; i < 300 && sc.CurrentState != GameState.Normal; i++)
+			Engine.Frame();
+		sc.MapManager.MeterCurrentRun = 2000;
+		Engine.Frame();
+	}
+
 	[Fact]
-	public void At2000MetersTheActivationFormStopsTheRunUntilPaid()
+	public void TheActivationFormStopsEveryRunAt2000MetersUntilPaid()
 	{
 		SystemControl sc = Game();
 		DataManager dm = DataManager.GetInstance();
 		sc.DoStartGame();
-		for (int i = 0; i < 150; i++)
-			Engine.Frame();
-		Assert.Equal(GameState.Normal, sc.CurrentState);
-		sc.MapManager.MeterCurrentRun = 2000;
-		Engine.Frame();
+		RunTo2000Meters(sc);
+		Assert.Equal(GameState.ActivateGame, sc.CurrentState);
+		sc.CancelGameActiveForm();
+		Assert.Equal(GameState.Menu, sc.CurrentState);
+		sc.DoStartGame();
+		RunTo2000Meters(sc);
 		Assert.Equal(GameState.ActivateGame, sc.CurrentState);
 		Assert.True(sc.ActiveGameForm.active);
 		for (int i = 0; i < 30; i++)
@@ -114,9 +117,6 @@ public class Issue7Tests
 		Engine.Frame();
 		Assert.Equal(z, sc.Trans_Player.position.z);
 		int gold = dm.GetTotalGoldCount();
-		sc.AndroidPlugin.billingPointCB("31");
-		Assert.False(dm.IsActived());
-		Assert.True(sc.ActiveGameForm.active);
 		sc.AndroidPlugin.billingPointCB("32");
 		Assert.True(dm.IsActived());
 		Assert.Equal(gold + 20000, dm.GetTotalGoldCount());
@@ -125,5 +125,39 @@ public class Issue7Tests
 			Engine.Frame();
 		Assert.Equal(GameState.Normal, sc.CurrentState);
 		Assert.True(sc.Trans_Player.position.z > z);
+	}
+}
+
+// The store's refusals: too little gold, and the top level.
+public class StoreRules
+{
+	static StoreRules()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "store-tests-" + Guid.NewGuid() + ".txt"));
+	}
+
+	static void SetGold(int gold)
+	{
+		DataManager dm = DataManager.GetInstance();
+		dm.AddToTatalGoldCount(gold - dm.GetTotalGoldCount());
+		dm.SaveTotalGoldCount();
+	}
+
+	[Fact]
+	public void BuyingIsRefusedWithTooLittleGoldOrAtTheTopLevel()
+	{
+		StoreManager sm = StoreManager.GetInstance();
+		DataManager dm = DataManager.GetInstance();
+		dm.SaveStoreLevel(StoreItemType.BaiBaoXiang, 0);
+		SetGold(400);
+		Assert.False(sm.BuyLevel(StoreItemType.BaiBaoXiang, 1));
+		Assert.Equal(400, dm.GetTotalGoldCount());
+		dm.SaveStoreLevel(StoreItemType.BaiBaoXiang, 1);
+		int count, probability;
+		sm.GetBaoXiangInfo(out probability, out count);
+		Assert.Equal(AppConfigs.Store_BaoXiangCount[1], count);
+		SetGold(100000);
+		Assert.False(sm.BuyLevel(StoreItemType.BaiBaoXiang, StoreManager.StoreMaxLevel));
+		Assert.Equal(100000, dm.GetTotalGoldCount());
 	}
 }

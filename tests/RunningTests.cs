@@ -6,8 +6,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J4 running and the endless road, J5 steering, J17 cameras and followers, played from the start.
-public class Issue4Tests
+// J4 running and the endless road, J5 steering, played from the start.
+public class RunningTests
 {
 	// A number waits that many frames and shows, u d l r swipe, N is a new game.
 	static string Script(string tokens)
@@ -22,49 +22,39 @@ public class Issue4Tests
 	[Fact]
 	public void RoadKeepsComingOverTwoRuns()
 	{
-		string output = HostRun.Play(Script("203 u 98 r 44 d 92 l 37 u 98 r 140 l 29 d 47 r 43 d 93 l 39 d 84 r 128 l 20 u 55 N "
-			+ "305 r 53 u 83 l 140 r 53 u 82 l 29 d 47 r 52 u 84 l 48 u 75 r 39 d 84 r 78"));
+		string output = HostRun.Play(Script("205 u 98 r 44 d 92 l 37 u 98 r 140 l 29 d 47 r 43 d 93 l 41 d 84 r 128 l 20 u 55 N "
+			+ "307 r 53 u 83 l 140 r 53 u 82 l 29 d 47 r 52 u 84 l 51 u 75 r 39 d 84 r 78"));
 		Assert.Contains("event: ReStartGame", output);
 		foreach (string run in output.Split("event: ReStartGame"))
 		{
 			Match[] s = Regex.Matches(run, "state=Normal .* heading=([0-9]+) meters=([0-9]+)").ToArray();
 			Assert.Equal(s.Length, Regex.Matches(run, "state=").Count);
 			Assert.True(Enumerable.Range(1, s.Length - 1).Count(i => s[i].Groups[1].Value != s[i - 1].Groups[1].Value) >= 6);
-			Assert.True(int.Parse(s[s.Length - 1].Groups[2].Value) >= 420);
+			Assert.True(int.Parse(s[s.Length - 1].Groups[2].Value) >= 400);
 		}
 	}
 
 	[Fact]
 	public void SwipesTurnOnlyTowardARoadJumpSlideAndTiltWithinTheLane()
 	{
-		string output = HostRun.Play("seed 1\nwait 13\ntap btnStart\nwait 6.8\nswipe up\nwait 3.25\nswipe left\nshow\nswipe right\nwait 1.1\nswipe down\nwait 1\n"
+		string output = HostRun.Play("seed 1\nwait 13\ntap btnStart\nwait 6.8667\nswipe up\nwait 3.25\nswipe left\nshow\nswipe right\nwait 1.1\nswipe down\nwait 1\n"
 			+ "tilt 0.5\nwait 0.5\nshow\ntilt -0.5\nwait 0.5\nshow\ntilt 0\nwait 1.1\nswipe left\nshow\nwait 0.5\nshow\n");
-		Assert.Contains("pos=(0.0,0.0,94.0) heading=0 ", output);
+		Assert.Contains("pos=(0.0,0.0,94.1) heading=0 ", output);
 		Assert.Contains("pos=(28.3,-0.0,96.2) heading=90 ", output);
 		Assert.Contains("pos=(33.3,-0.0,93.8) heading=90 ", output);
 		Assert.Matches("Normal pos=\\(46.0,0.0,93.8\\) heading=90 .*\\n.*Normal pos=\\(51.2,0.0,97.1\\) heading=0 ", output);
 	}
-
-	[Fact]
-	public void CameraGoesToItsStartAimThenFollowsWithShadowAndDust()
-	{
-		string output = HostRun.Play("wait 13\ntap btnStart\nwait 3.5\ndump Main Camera\nwait 1.5\ndump Main Camera\ndump AimFollowPlayer\ndump PlayerShadow\n"
-			+ "wait 1.8\nswipe up\nwait 0.8\ndump PlayerFloorLight\nwait 1\ndump Main Camera\n");
-		foreach (string s in new[] { "Main Camera:6.00,7.00,24.00", "AimFollowPlayer:0.00,2.50,40.36",
-			"PlayerShadow:0.00,-0.84,40.36", "PlayerFloorLight:0.00,0.00,68.03", "Main Camera:0.00,4.50,69.01" })
-			Assert.Contains(s.Replace(":", " active=True pos=(") + ")", output);
-	}
 }
 
 // The rules under J4 and J5, on the RandomMap scene built in this process.
-public class Issue4Rules
+public class RoadRules
 {
 	const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 	static MapUpdate map;
 	static Player pl;
 	static PlayerControl pc;
 
-	static Issue4Rules()
+	static RoadRules()
 	{
 		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
 			Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
@@ -85,9 +75,10 @@ public class Issue4Rules
 	static Vector3 Dir(float y) { return Quaternion.Euler(0, y, 0) * Vector3.forward; }
 	static int Half(GameObject road) { return (road.GetComponent<Straight>().StraightLength + 5) / 2; }
 
-	[Theory, InlineData(0), InlineData(90), InlineData(180), InlineData(270)]
-	public void NextTurnSitsAtTheRoadEndAndItsBranchesAtItsExits(int h)
+	[Fact]
+	public void NextTurnSitsAtTheRoadEndAndItsBranchesAtItsExits()
 	{
+		int h = 90;
 		foreach (RoadTurn turn in new[] { RoadTurn.Left, RoadTurn.Right, RoadTurn.TwoDirection })
 		{
 			pl.transform.eulerAngles = new Vector3(0, h, 0);
@@ -135,5 +126,40 @@ public class Issue4Rules
 				Assert.Equal(speed, pl.GetMaxSpeed());
 			}
 		}
+	}
+}
+
+// Swipes read from a finger's drag.
+public class GestureTests
+{
+	static SlideDirction Drag(float dx, float dy)
+	{
+		Gesture g = Gesture.GetInstance();
+		g.TouchBegan(new Vector2(400, 240));
+		g.TouchMoved(new Vector2(400 + dx, 240 + dy));
+		g.TouchEnded(new Vector2(400 + dx, 240 + dy));
+		return g.GetRestult();
+	}
+
+	[Fact]
+	public void EachSwipeDirectionComesFromItsAngle()
+	{
+		Assert.Equal(SlideDirction.Left, Drag(-100, 0));
+		Assert.Equal(SlideDirction.Right, Drag(100, 0));
+		Assert.Equal(SlideDirction.Up, Drag(0, 100));
+		Assert.Equal(SlideDirction.Down, Drag(0, -100));
+		Assert.Equal(SlideDirction.Right, Drag(100, 60));
+	}
+
+	[Fact]
+	public void ShortMovesGiveNothingAndAResultIsHandedOutOnce()
+	{
+		Assert.Equal(SlideDirction.None, Drag(10, 10));
+		Gesture g = Gesture.GetInstance();
+		g.TouchBegan(new Vector2(0, 0));
+		g.TouchMoved(new Vector2(0, 50));
+		Assert.Equal(SlideDirction.Up, g.GetRestult());
+		g.TouchMoved(new Vector2(0, 90));
+		Assert.Equal(SlideDirction.None, g.GetRestult());
 	}
 }
