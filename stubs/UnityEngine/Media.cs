@@ -85,7 +85,6 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Color color = Color.white;
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
@@ -96,7 +95,6 @@ namespace UnityEngine
 			name = source.name;
 			shader = source.shader;
 			mainTexture = source.mainTexture;
-			color = source.color;
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 			colors = new Dictionary<string, Color>(source.colors);
 		}
@@ -113,18 +111,13 @@ namespace UnityEngine
 
 		public Color GetColor(string propertyName)
 		{
-			if (propertyName == "_Color")
-				return color;
 			Color c;
 			return colors.TryGetValue(propertyName, out c) ? c : Color.white;
 		}
 
 		public void SetColor(string propertyName, Color c)
 		{
-			if (propertyName == "_Color")
-				color = c;
-			else
-				colors[propertyName] = c;
+			colors[propertyName] = c;
 		}
 	}
 
