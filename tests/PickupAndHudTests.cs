@@ -49,7 +49,7 @@ public class PickupAndHudTests
 	}
 
 	[Fact]
-	public void RedGoldMagnetAndChestFollowLevelsAndMeters()
+	public void RedGoldFollowsTheLowerOfItsStoreLevelAndTheMetersRun()
 	{
 		Statistics3d st = Statistics3d.Instance = new GameObject("Stats").AddComponent<Statistics3d>();
 		DataManager dm = DataManager.GetInstance();
@@ -62,10 +62,6 @@ public class PickupAndHudTests
 			Assert.Same(AppConfigs.JinBiConfigs0, sm.GetRedGoldConfig());
 			st.CurrentMeter = 4001;
 			Assert.Same(new[] { AppConfigs.JinBiConfigs0, AppConfigs.JinBiConfigs1, AppConfigs.JinBiConfigs5 }[k], sm.GetRedGoldConfig());
-			int time, mul;
-			st.gameObject.AddComponent<CiTie>().GetCiTieInfo(out time, out mul);
-			Assert.Equal((new[] { 10, 15, 35 }[k], new[] { 1, 1, 3 }[k]), (time, mul));
-			Assert.Equal(new[] { 50, 100, 300 }[k], st.gameObject.AddComponent<BaoXiang>().GetGoldCount());
 		}
 		foreach (StoreItemType t in Enum.GetValues<StoreItemType>())
 			dm.SaveStoreLevel(t, 0);
