@@ -1,11 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Runs the program as a player would: a separate process, commands on stdin, its own PLAYERPREFS file.
+// Runs the program as a player would: a separate process, commands on stdin, its own PLAYERPREFS file;
+// or builds its RandomMap scene in this process for the rule tests.
 static class HostRun
 {
 	public static string NewPrefs()
@@ -31,5 +33,16 @@ static class HostRun
 			p.WaitForExit();
 			return output;
 		}
+	}
+
+	// Builds the RandomMap scene in this process, as the host does, and runs its first frame.
+	public static SystemControl RandomMap()
+	{
+		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
+			Environment.SetEnvironmentVariable("PLAYERPREFS", NewPrefs());
+		Engine.AddScene("RandomMap", () => Type.GetType("RandomMapScene, host").GetMethod("Build").Invoke(null, null));
+		Engine.LoadScene("RandomMap");
+		Engine.Frame();
+		return SystemControl.Instance;
 	}
 }

@@ -56,12 +56,7 @@ public class RoadRules
 
 	static RoadRules()
 	{
-		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
-			Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
-		Engine.AddScene("RandomMap", () => Type.GetType("RandomMapScene, host").GetMethod("Build").Invoke(null, null));
-		Engine.LoadScene("RandomMap");
-		Engine.Frame();
-		SystemControl sc = SystemControl.Instance;
+		SystemControl sc = HostRun.RandomMap();
 		sc.DoStartGame();
 		Engine.Frame();
 		sc.CurrentState = GameState.Normal;

@@ -53,20 +53,10 @@ public class StoreAndActivationTests
 		Assert.Matches("state=ActivateGame .*ActivateForm\nbilling: 2 ActiveGame 3 unpaid\n.*state=ActivateGame .*ActivateForm\n.*state=Menu ", o);
 	}
 
-	static SystemControl Game()
-	{
-		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
-			Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
-		Engine.AddScene("RandomMap", () => Type.GetType("RandomMapScene, host").GetMethod("Build").Invoke(null, null));
-		Engine.LoadScene("RandomMap");
-		Engine.Frame();
-		return SystemControl.Instance;
-	}
-
 	[Fact]
 	public void PaidGoldIsAddedAndClosesTheForms()
 	{
-		SystemControl sc = Game();
+		SystemControl sc = HostRun.RandomMap();
 		DataManager dm = DataManager.GetInstance();
 		sc.ShowShop();
 		sc.ShowMoneyTipForm();
@@ -80,7 +70,7 @@ public class StoreAndActivationTests
 	[Fact]
 	public void PaidPotionsAreFiveAndTheReviveQueryShows()
 	{
-		SystemControl sc = Game();
+		SystemControl sc = HostRun.RandomMap();
 		DataManager dm = DataManager.GetInstance();
 		dm.SaveCurrentDragCount(0);
 		sc.AndroidPlugin.billingPointCB("42");
@@ -100,7 +90,7 @@ public class StoreAndActivationTests
 	[Fact]
 	public void TheActivationFormStopsEveryRunAt2000MetersUntilPaid()
 	{
-		SystemControl sc = Game();
+		SystemControl sc = HostRun.RandomMap();
 		DataManager dm = DataManager.GetInstance();
 		sc.DoStartGame();
 		RunTo2000Meters(sc);
@@ -133,7 +123,7 @@ public class StoreRules
 {
 	static StoreRules()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "store-tests-" + Guid.NewGuid() + ".txt"));
+		Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
 	}
 
 	static void SetGold(int gold)

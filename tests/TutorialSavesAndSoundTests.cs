@@ -10,7 +10,7 @@ public class TutorialSavesAndSoundTests
 {
 	static TutorialSavesAndSoundTests()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid() + ".txt"));
+		Environment.SetEnvironmentVariable("PLAYERPREFS", HostRun.NewPrefs());
 	}
 
 	[Fact]
