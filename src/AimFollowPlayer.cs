@@ -61,6 +61,9 @@ public class AimFollowPlayer : MonoBehaviour {
 				if ( EffectDis > 1.5f ) {
 					JumpEffectDir = -JumpEffectDir;
 				}
+				if ( EffectDis < 0 ) {
+					EffectDis = 0;
+				}
 				Position += transform.TransformDirection(Vector3.back)*EffectDis;
 			}
 			transform.position = Position;

@@ -63,6 +63,7 @@ public class FarScence : MonoBehaviour
                 xDis -= adis;
                 if (xDis < 0)
                 {
+                    adis += xDis;
                     xDis = 0;
                 }
 
@@ -73,6 +74,7 @@ public class FarScence : MonoBehaviour
                 xDis += adis;
                 if (xDis > 0)
                 {
+                    adis -= xDis;
                     xDis = 0;
                 }
 

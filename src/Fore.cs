@@ -74,6 +74,7 @@ public class Fore :MonoBehaviour
                     xDis -= adis;
                     if (xDis < 0)
                     {
+                        adis += xDis;
                         xDis = 0;
                     }
 
@@ -84,6 +85,7 @@ public class Fore :MonoBehaviour
                     xDis += adis;
                     if (xDis > 0)
                     {
+                        adis -= xDis;
                         xDis = 0;
                     }
 

@@ -146,7 +146,7 @@ public class Loging : MonoBehaviour
         }
 
         // 触屏检测
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 && TaskIndex >= 2)
         {
             ScenceChange.GlobleScenceIndex = 1;
             Application.LoadLevel("LoadingGame");

@@ -85,7 +85,7 @@ public class MenuEvent : MonoBehaviour {
                     ClickEvent(this);
                 }
             }
-            else if (finger.phase == TouchPhase.Moved)
+            else if (finger.phase == TouchPhase.Moved || finger.phase == TouchPhase.Stationary)
             {
                 EventState = MenuEventState.Move;
                 if (ClickEvent != null)
@@ -95,8 +95,8 @@ public class MenuEvent : MonoBehaviour {
             }
             else
             {
-                // Stationary, Ended and Canceled all count as Up, so a finger held still raises Up
-                // every frame; unlike the mouse path, this path does not park the object.
+                // Ended and Canceled count as Up; unlike the mouse path, this path does not park the
+                // object.
                 EventState = MenuEventState.Up;
                 if (ClickEvent != null)
                 {

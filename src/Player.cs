@@ -116,7 +116,10 @@ public class Player : MonoBehaviour
             }
 
         }
-        StatisticsIns.CurrentMeter = cm;
+        if (StatisticsGameObject != null)
+        {
+            StatisticsIns.CurrentMeter = cm;
+        }
 
     }
 	

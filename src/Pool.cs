@@ -135,6 +135,11 @@ public class Pool
         if (pt != null)
         {
             ArrayList array = (ArrayList)Container[pt.Type];
+            if (array == null)
+            {
+                array = new ArrayList();
+                Container[pt.Type] = array;
+            }
             gameobject.SetActiveRecursively(false);
             try
             {
@@ -179,9 +184,10 @@ public class Pool
         {
             DictionaryEntry de = (DictionaryEntry)ide.Current;
             ArrayList arrayList = (ArrayList)de.Value;
-            foreach (GameObject go in arrayList)
+            foreach (object go in arrayList)
             {
-                UnityEngine.Object.Destroy(go);
+                if (go is GameObject)
+                    UnityEngine.Object.Destroy((GameObject)go);
             }
         }
         Container = new Hashtable();

@@ -48,8 +48,8 @@ public class ScenceCfg : MonoBehaviour {
 		if(previousindex == index)
 		{
 			index = Random.Range(0, ecount);
-			previousindex = index;
 		}
+		previousindex = index;
 		return (ScenceType) EnableTypes[index];
 	}
 	

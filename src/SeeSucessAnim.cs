@@ -49,9 +49,10 @@ public class SeeSucessAnim : MonoBehaviour {
 		ShakeFrame=ShakeFrame-1;
 		//摇晃
 		if(ShakeFrame==0){
-			MyPos.x=MyPos.x+Random.Range(-0.5f,0.5f);
-			MyPos.z=MyPos.z+Random.Range(-0.5f,0.5f);
-			transform.localPosition=MyPos;
+			Vector3 shakePos=MyPos;
+			shakePos.x=MyPos.x+Random.Range(-0.5f,0.5f);
+			shakePos.z=MyPos.z+Random.Range(-0.5f,0.5f);
+			transform.localPosition=shakePos;
 			ShakeFrame=1;
 		}
 	}

@@ -141,7 +141,7 @@ public class SmartCamera : MonoBehaviour {
 				followPosition.z = CurrentTargetLocation.z;
 			}
 			followPosition.y = transform.position.y;
-			transform.position = new Vector3(followPosition.x, wantedHeight, followPosition.z);
+			transform.position = new Vector3(followPosition.x, currentHeight, followPosition.z);
 			transform.LookAt(Target);
 		}
 		

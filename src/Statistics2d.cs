@@ -49,6 +49,7 @@ public class Statistics2d : Statistics {
 			g.gameObject.active=false;
 			CachedGUIs.Add(g);
 		}
+		CurrentGUIs.Clear();
 	}
 	/// <summary>
 	/// 获取一个可用的数字GUITexture
@@ -61,6 +62,7 @@ public class Statistics2d : Statistics {
 			GUITexture cacheScoretex=CachedGUIs[CachedGUIs.Count-1];
 			CachedGUIs.RemoveAt(CachedGUIs.Count-1);
 			cacheScoretex.gameObject.active=true;
+			CurrentGUIs.Add(cacheScoretex);
 			
 			return cacheScoretex;
 		}

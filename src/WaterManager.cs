@@ -94,9 +94,9 @@ public class WaterManager : MonoBehaviour {
 
         
 
-        for (int i = -HalfOfLineCount; i <= HalfOfLineCount; i++)
+        for (int i = -HalfOfLineCount; i < LineCount - HalfOfLineCount; i++)
         {
-            for (int j = -HalfOfColumnCount; j <= HalfOfColumnCount; j++)
+            for (int j = -HalfOfColumnCount; j < ColumnCount - HalfOfColumnCount; j++)
             {
                 Transform water = CachedWater[WatersIndex];
                 WatersIndex++;

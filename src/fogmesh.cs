@@ -67,7 +67,7 @@ public class FogMesh : MonoBehaviour {
 		Vector2[] uVector=new Vector2[verts.Count];
 		for(int u=0;u<uVector.Length;u++)
 		{
-			uVector[u]=new Vector2(verts[u].x,verts[u].z);
+			uVector[u]=new Vector2(verts[u].x,verts[u].y);
 		}
 	    mesh.uv = uVector;
 		
@@ -136,7 +136,7 @@ public class FogMesh : MonoBehaviour {
 				}
 				else
 				{
-					alpha-=(y-Alpha_yLength/2)*step;
+					alpha=-(y-Alpha_yLength/2)*step;
 				}
 				
 				for(int x=0;x<xLength;x++)

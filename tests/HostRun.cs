@@ -35,9 +35,11 @@ static class HostRun
 		}
 	}
 
-	// Builds the RandomMap scene in this process, as the host does, and runs its first frame.
+	// Builds the RandomMap scene in this process, as the host does, and runs its first frame; the pool
+	// starts empty, as in a new process.
 	public static SystemControl RandomMap()
 	{
+		Pool.GetInstance().Clean();
 		if (Environment.GetEnvironmentVariable("PLAYERPREFS") == null)
 			Environment.SetEnvironmentVariable("PLAYERPREFS", NewPrefs());
 		Engine.AddScene("RandomMap", () => Type.GetType("RandomMapScene, host").GetMethod("Build").Invoke(null, null));

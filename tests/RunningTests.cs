@@ -22,8 +22,8 @@ public class RunningTests
 	[Fact]
 	public void RoadKeepsComingOverTwoRuns()
 	{
-		string output = HostRun.Play(Script("205 u 98 r 44 d 92 l 37 u 98 r 140 l 29 d 47 r 43 d 93 l 41 d 84 r 128 l 20 u 55 N "
-			+ "307 r 53 u 83 l 140 r 53 u 82 l 29 d 47 r 52 u 84 l 51 u 75 r 39 d 84 r 78"));
+		string output = HostRun.Play(Script("216 u 97 r 51 d 94 l 48 u 97 r 150 r 48 u 97 l 48 u 93 l 81 l 136 r 56 u 25 N "
+			+ "229 u 82 r 150 l 48 u 97 r 48 u 97 l 48 u 97 r 146 r 29 u 53 d 44 r 29 u 53 d 44 l 29"));
 		Assert.Contains("event: ReStartGame", output);
 		foreach (string run in output.Split("event: ReStartGame"))
 		{
@@ -108,7 +108,7 @@ public class RoadRules
 	}
 
 	[Fact]
-	public void SpeedStepsAtEachDifficultyMeterAndANewRunStartsOver()
+	public void SpeedAndSceneStepAtTheirDifficultyMetersAndANewRunStartsOverWithTheOldRoadsFreed()
 	{
 		for (int run = 0; run < 2; run++)
 		{
@@ -120,6 +120,20 @@ public class RoadRules
 				Call(pl, "CheckMaxForwardSpeed");
 				Assert.Equal(speed, pl.GetMaxSpeed());
 			}
+			Set(map, "MeterStartCalculate", true);
+			Call(map, "CalculateRunMeters");
+			Assert.Equal(1, map.ScenceDiffcultyCurrentIndex);
+			for (int turn = 0; turn < 2; turn++)
+			{
+				Call(map, "Event_ChangeDirection", map.go_NexeLeftRoad != null ? SlideDirction.Left : SlideDirction.Right, Vector3.zero, true);
+				Engine.Frame();
+			}
+			GameObject[] expired = map.go_ExpiredRoads.Where(go => go.GetComponent<Straight>() != null).ToArray();
+			map.Restart();
+			Assert.Equal(0, map.ScenceDiffcultyCurrentIndex);
+			for (int i = 0; i < 90 && expired.Any(go => go != null); i++)
+				Engine.Frame();
+			Assert.True(expired.Length >= 2 && expired.All(go => go == null));
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class SceneryTests
 		Assert.True(float.Parse(uv[1].Groups[1].Value) > float.Parse(uv[0].Groups[1].Value));
 	}
 
-	static Vector3 FirstTile(float heading)
+	static Vector3 FirstTile(float heading, int count)
 	{
 		Transform center = new GameObject("Center").transform;
 		center.position = new Vector3(30, 0, 50);
@@ -36,9 +36,9 @@ public class SceneryTests
 		WaterManager w = new GameObject("Waters").AddComponent<WaterManager>();
 		w.Center = center;
 		w.WaterWidth_X = w.WaterWidth_Z = 20;
-		w.LineCount = w.ColumnCount = 3;
+		w.LineCount = w.ColumnCount = count;
 		w.Offset = 1;
-		Transform[] tiles = new Transform[9];
+		Transform[] tiles = new Transform[count * count];
 		for (int i = 0; i < tiles.Length; i++)
 			tiles[i] = new GameObject("Tile").transform;
 		typeof(WaterManager).GetField("CachedWater", Private).SetValue(w, tiles);
@@ -49,10 +49,11 @@ public class SceneryTests
 	[Fact]
 	public void WaterTilesLieAroundThePlayerOneTileAheadOfHisHeading()
 	{
-		Assert.True(FirstTile(0) == new Vector3(0, 0, 40));
-		Assert.True(FirstTile(90) == new Vector3(20, 0, 20));
-		Assert.True(FirstTile(180) == new Vector3(0, 0, 0));
-		Assert.True(FirstTile(270) == new Vector3(-20, 0, 20));
+		Assert.True(FirstTile(0, 3) == new Vector3(0, 0, 40));
+		Assert.True(FirstTile(90, 3) == new Vector3(20, 0, 20));
+		Assert.True(FirstTile(180, 3) == new Vector3(0, 0, 0));
+		Assert.True(FirstTile(270, 3) == new Vector3(-20, 0, 20));
+		Assert.True(FirstTile(0, 4) == new Vector3(-20, 0, 20));
 	}
 
 	static FogMesh Fog(bool transition, float alpha)
@@ -87,13 +88,34 @@ public class SceneryTests
 		Call(f, "Update");
 		Call(f, "Update");
 		Assert.Equal(0.5f, f.GlobalAlpha);
-		Assert.Equal(new float[] { 0.5f, 0.75f, 0.5f, 0.75f, 0, 0 }, Rows(Fog(true, 0.5f)));
+		Assert.Equal(new float[] { 0.5f, 0.25f, 0.5f, 0.75f, 0, 0 }, Rows(Fog(true, 0.5f)));
 	}
 
 	class FloatNear : System.Collections.Generic.IEqualityComparer<float>
 	{
 		public bool Equals(float a, float b) { return Mathf.Abs(a - b) < 0.001f; }
 		public int GetHashCode(float a) { return 0; }
+	}
+
+	[Fact]
+	public void ATurnLateInARunScrollsEachBackgroundByItsBudgetOnly()
+	{
+		SystemControl sc = HostRun.RandomMap();
+		sc.DoStartGame();
+		Engine.Frame();
+		float time = Time.time;
+		Time.time = 300;
+		foreach ((System.Type type, float budget) in new[] { (typeof(FarScence), 0.1f), (typeof(Fore), 0.05f) })
+		{
+			MonoBehaviour layer = (MonoBehaviour)Object.FindSceneObjectsOfType(type)[0];
+			Material m = layer.renderer.material;
+			float x = m.GetTextureOffset("_MainTex").x;
+			type.GetMethod("HandlePlayerControlInsEvent_ChangeDirection", Private).Invoke(layer, new object[] { SlideDirction.Left, Vector3.zero, true });
+			Call(layer, "Update");
+			Call(layer, "Update");
+			Assert.Equal(x - budget, m.GetTextureOffset("_MainTex").x, 4);
+		}
+		Time.time = time;
 	}
 
 	[Fact]

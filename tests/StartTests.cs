@@ -5,10 +5,10 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void TitleAndLoadingScreenOpenTheGameAtTheMainMenu()
+	public void TheTitleSkipsOnATapAfterItsFirstStepsAndLoadingOpensTheMainMenu()
 	{
-		string output = HostRun.Play("tap 400 240\nwait 1\ndump ProgressRunner\nwait 3\ndump ProgressRunner\nwait 4\nshow\n");
-		Assert.Contains("scene: Loging\nscene: LoadingGame\n", output);
+		string output = HostRun.Play("tap 400 240\nshow\nwait 2.5\ntap 400 240\nwait 1\ndump ProgressRunner\nwait 3\ndump ProgressRunner\nwait 4\nshow\n");
+		Assert.Contains("scene: Loging\nt=0.1 scene=Loging\nscene: LoadingGame\n", output);
 		MatchCollection runner = Regex.Matches(output, "ProgressRunner active=True pos=\\((-?[0-9.]+)");
 		Assert.True(float.Parse(runner[1].Groups[1].Value) > float.Parse(runner[0].Groups[1].Value) + 100);
 		Assert.Contains("scene: RandomMap", output);
@@ -23,7 +23,7 @@ public class StartTests
 		Assert.Contains("event: StartGame", output);
 		Assert.Matches("state=PrepareRun", output);
 		foreach (string s in new[] { "Main Camera:6.00,7.00,24.00", "AimFollowPlayer:0.00,2.50,40.71",
-			"PlayerShadow:0.00,-0.84,40.71", "PlayerFloorLight:0.00,0.00,68.12", "Main Camera:0.00,4.50,57.26" })
+			"PlayerShadow:0.00,-0.84,40.71", "PlayerFloorLight:0.00,0.00,68.12", "Main Camera:0.00,4.54,57.26" })
 			Assert.Contains(s.Replace(":", " active=True pos=(") + ")", output);
 	}
 }

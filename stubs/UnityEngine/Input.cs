@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum KeyCode { None, Escape, Menu, Space, Return, Home, LeftArrow, RightArrow, UpArrow, DownArrow }
 
