@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -47,4 +48,10 @@ static class HostRun
 		Engine.Frame();
 		return SystemControl.Instance;
 	}
+
+	public const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+	// Calls a script's method, or sets its field, whatever its visibility, as the engine does.
+	public static void Call(object o, string method, params object[] args) { o.GetType().GetMethod(method, Members).Invoke(o, args); }
+	public static void Set(object o, string field, object value) { o.GetType().GetField(field, Members).SetValue(o, value); }
 }

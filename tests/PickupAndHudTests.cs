@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -99,11 +98,10 @@ public class PickupAndHudTests
 		d.AnchorInstanceForBackground = d.BackGo.AddComponent<Anchor>();
 		d.Dis_NumberInterval = 0.25f;
 		(d.Statistics.CurrentMeter, d.Statistics.CurrentGoldCount) = (99999, 999);
-		BindingFlags f = BindingFlags.Instance | BindingFlags.NonPublic;
-		typeof(Distance).GetMethod("Start", f).Invoke(d, null);
+		HostRun.Call(d, "Start");
 		Assert.Equal((2f, 1.5f), (d.BackGo.transform.localScale.x, d.GoldBackgroundGo.transform.localScale.x));
 		(d.Statistics.CurrentMeter, d.Statistics.CurrentGoldCount) = (1234567, 12345);
-		typeof(Distance).GetMethod("Update", f).Invoke(d, null);
+		HostRun.Call(d, "Update");
 		Assert.Equal((2.5f, 2f), (d.BackGo.transform.localScale.x, d.GoldBackgroundGo.transform.localScale.x));
 		float[] xs = d.transform.Cast<Transform>().Where(t => t.gameObject.active).Select(t => t.localPosition.x).OrderBy(x => x).ToArray();
 		Assert.Equal((12, -0.87f, 0.25f), (xs.Length, xs[0], xs[1] - xs[0]));

@@ -1,10 +1,10 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // J4 running and the endless road, J5 steering, played from the start.
 public class RunningTests
@@ -49,7 +49,6 @@ public class RunningTests
 // The rules under J4 and J5, on the RandomMap scene built in this process.
 public class RoadRules
 {
-	const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 	static MapUpdate map;
 	static Player pl;
 	static PlayerControl pc;
@@ -65,8 +64,6 @@ public class RoadRules
 		pc = pl.GetComponent<PlayerControl>();
 	}
 
-	static void Set(object o, string n, object v) { o.GetType().GetField(n, F).SetValue(o, v); }
-	static void Call(object o, string n, params object[] a) { o.GetType().GetMethod(n, F).Invoke(o, a); }
 	static Vector3 Dir(float y) { return Quaternion.Euler(0, y, 0) * Vector3.forward; }
 	static int Half(GameObject road) { return (road.GetComponent<Straight>().StraightLength + 5) / 2; }
 
@@ -101,7 +98,7 @@ public class RoadRules
 			Call(pc, "doDirAction");
 			Assert.True(pl.transform.TransformDirection(Vector3.forward) == Vector3.forward);
 		}
-		Assert.Equal(0.4f, pc.GetType().GetField("PreviousDirTime", F).GetValue(pc));
+		Assert.Equal(0.4f, pc.GetType().GetField("PreviousDirTime", Members).GetValue(pc));
 		Set(pc, "PreviousDirTime", 0.001f);
 		Call(pc, "Update");
 		Assert.True(pc.AutoMoveRight && !pc.AutoMoveLeft && pl.transform.TransformDirection(Vector3.forward) == Vector3.forward);

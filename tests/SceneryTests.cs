@@ -1,19 +1,12 @@
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 // J18: scenery, and the meters counted from the first road's start; then the rules of the water tiles, the fog rows and the anchor corners.
 public class SceneryTests
 {
-	const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-	static void Call(object o, string method)
-	{
-		o.GetType().GetMethod(method, Private).Invoke(o, null);
-	}
-
 	[Fact]
 	public void MetersStartAtTheFirstRoadFogComesAtItsMarkAndTheWaterScrollsOnlyOnTheFailScreen()
 	{
@@ -41,7 +34,7 @@ public class SceneryTests
 		Transform[] tiles = new Transform[count * count];
 		for (int i = 0; i < tiles.Length; i++)
 			tiles[i] = new GameObject("Tile").transform;
-		typeof(WaterManager).GetField("CachedWater", Private).SetValue(w, tiles);
+		Set(w, "CachedWater", tiles);
 		Call(w, "SetWaters");
 		return tiles[0].position;
 	}
@@ -110,7 +103,7 @@ public class SceneryTests
 			MonoBehaviour layer = (MonoBehaviour)Object.FindSceneObjectsOfType(type)[0];
 			Material m = layer.renderer.material;
 			float x = m.GetTextureOffset("_MainTex").x;
-			type.GetMethod("HandlePlayerControlInsEvent_ChangeDirection", Private).Invoke(layer, new object[] { SlideDirction.Left, Vector3.zero, true });
+			Call(layer, "HandlePlayerControlInsEvent_ChangeDirection", SlideDirction.Left, Vector3.zero, true);
 			Call(layer, "Update");
 			Call(layer, "Update");
 			Assert.Equal(x - budget, m.GetTextureOffset("_MainTex").x, 4);

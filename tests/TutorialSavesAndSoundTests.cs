@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -76,7 +75,7 @@ public class TutorialSavesAndSoundTests
 		m.Audio_Runs = new AudioClip[] { new AudioClip("run0", 0.25f), new AudioClip("run1", 0.25f), new AudioClip("run2", 0.25f) };
 		m.Audio_Jump = new AudioClip("jump", 0.4f);
 		m.Audio_ButtonClick = new AudioClip("click", 0.2f);
-		typeof(MusicManager).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m, null);
+		HostRun.Call(m, "Start");
 		all = go.GetComponents<AudioSource>();
 		return m;
 	}
@@ -103,7 +102,6 @@ public class TutorialSavesAndSoundTests
 	{
 		AudioSource[] all;
 		MusicManager m = Music(1, out all);
-		MethodInfo update = typeof(MusicManager).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Instance);
 		string steps = "";
 		Time.deltaTime = 0.4f;
 		for (int i = 0; i < 4; i++)
@@ -111,7 +109,7 @@ public class TutorialSavesAndSoundTests
 			m.PlayRun();
 			steps += all[0].clip.name + " ";
 			Time.realtimeSinceStartup += 1;
-			update.Invoke(m, null);
+			HostRun.Call(m, "Update");
 		}
 		Time.deltaTime = 0;
 		Assert.Equal("run0 run1 run2 run0 ", steps);
