@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J7 to J10 played from the start, then their rules.
+// Death, revive, game over and pause, played from the start, then their rules.
 public class DeathReviveAndPauseTests
 {
 	static DeathReviveAndPauseTests()
@@ -24,7 +24,7 @@ public class DeathReviveAndPauseTests
 	const string Die = "wait 13\ntap btnStart\nwait 10\n";
 
 	[Fact]
-	public void J7_ABlockEndsTheRunAndAStumbleSetsTheCatchersOn()
+	public void ABlockEndsTheRunAndAStumbleSetsTheCatchersOn()
 	{
 		string output = HostRun.Play("seed 7\n" + Die + "show\ndump Player\ntap btnRevive\nwait 4.9\nswipe right\nwait 2.3\ndump PlayerModel\ndump CatcherLeft\nshow\n", Prefs(9));
 		Assert.Matches("state=QueryRevive .*ui=GameUI,ReviveQuery", output);
@@ -34,7 +34,7 @@ public class DeathReviveAndPauseTests
 	}
 
 	[Fact]
-	public void J8_ReviveTakesAPotionAndCountsDownOnTheRevivePoint()
+	public void ReviveTakesAPotionAndCountsDownOnTheRevivePoint()
 	{
 		string output = HostRun.Play(Die + "tap btnRevive\nshow\ndump CountDown\ndump DragCountPos\nwait 3.5\nshow\n");
 		Assert.Matches("state=Waiting pos=\\(0.0,0.2,68.1\\) heading=0 .*potions=8 ui=GameUI\n", output);
@@ -44,7 +44,7 @@ public class DeathReviveAndPauseTests
 	}
 
 	[Fact]
-	public void J9_GivingUpShowsTheRunAndSavesIt()
+	public void GivingUpShowsTheRunAndSavesIt()
 	{
 		string prefs = Prefs(9);
 		string output = HostRun.Play("seed 2\n" + Die + "tap btnGiveUp\ndump FailPanel\nshow\n", prefs);
@@ -56,7 +56,7 @@ public class DeathReviveAndPauseTests
 	}
 
 	[Fact]
-	public void J10_PauseResumeNewGameMainMenuAndTheBackKey()
+	public void PauseResumeNewGameMainMenuAndTheBackKey()
 	{
 		string output = HostRun.Play("wait 13\ntap btnStart\nwait 6.7\nkey Escape\nwait 0.1\nshow\ndump PausePanel\ntap btnResume\nwait 3.5\nshow\n" +
 			"tap btnPause\ntap btnNewGame\nshow\nwait 5\ntap btnPause\ntap btnMainMenu\nshow\ndump Main Camera\nkey Escape\nshow\n");

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J6 pickups and score, J11 HUD: played from the start, then their rules.
+// Pickups and score, and the HUD: played from the start, then their rules.
 public class PickupAndHudTests
 {
 	static PickupAndHudTests()

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-// J4 running and the endless road, J5 steering, played from the start.
+// Running and the endless road, and steering, played from the start.
 public class RunningTests
 {
 	// A number waits that many frames and shows, u d l r swipe, N is a new game.
@@ -46,7 +46,7 @@ public class RunningTests
 	}
 }
 
-// The rules under J4 and J5, on the RandomMap scene built in this process.
+// The rules of running and steering, on the RandomMap scene built in this process.
 public class RoadRules
 {
 	static MapUpdate map;

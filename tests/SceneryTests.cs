@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-// J18: scenery, and the meters counted from the first road's start; then the rules of the water tiles, the fog rows and the anchor corners.
+// Scenery, and the meters counted from the first road's start; then the rules of the water tiles, the fog rows and the anchor corners.
 public class SceneryTests
 {
 	[Fact]

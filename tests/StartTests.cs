@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J1 to J3 and J17, played from the start.
+// The title, loading, the main menu and the start of a run, and the cameras, played from the start.
 public class StartTests
 {
 	[Fact]

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J12, J13, J19 played from the start; then the billing answers, given in the game by the test itself.
+// The store, the activation at 2000 m and the analytics events, played from the start; then the billing answers, given in the game by the test itself.
 public class StoreAndActivationTests
 {
 	[Fact]

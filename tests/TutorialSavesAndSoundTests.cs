@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J14 to J16 played from the start, then the rules of sound.
+// The tutorial, saved progress and sound, played from the start, then the rules of sound.
 public class TutorialSavesAndSoundTests
 {
 	static TutorialSavesAndSoundTests()
