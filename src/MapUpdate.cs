@@ -605,8 +605,7 @@ public class MapUpdate : MonoBehaviour {
 		RoadUnitConfig config = GetConfig();
 		if(go_T1 != null)
 		{
-			GameObject go = config.GetRoad(go_T1, false);
-			return go;
+			return config.GetRoad(go_T1, false);
 		}
 		return null;
 	}

@@ -64,8 +64,7 @@ public class Pool
         }
         else
         {
-            object o = Activator.CreateInstance(classtype);
-            return o;
+            return Activator.CreateInstance(classtype);
         }
     }
     /// <summary>  

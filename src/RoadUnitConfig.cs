@@ -374,26 +374,26 @@ public class RoadUnitConfig : MonoBehaviour
 	{
 		GameObject parent = str.gameObject;
 		Straight straight = str;
-		GameObject localPosition = info.Prefab;
+		GameObject prefab = info.Prefab;
 		GameObject go = null;
 		switch (info.RoadUnitType)
 		{
 		case RoadUnitType.BaoXiangPos:
 			GameObject bao_xy = new GameObject("Item_BaoXiangPosition");
 			bao_xy.transform.parent = parent.transform;
-			bao_xy.transform.localPosition = localPosition.transform.localPosition;
-			bao_xy.transform.localEulerAngles = localPosition.transform.localEulerAngles;
+			bao_xy.transform.localPosition = prefab.transform.localPosition;
+			bao_xy.transform.localEulerAngles = prefab.transform.localEulerAngles;
 			straight.Item_BaoXiangPosition = bao_xy;
 			return bao_xy;
 		case RoadUnitType.CiTiePos:
 			GameObject ci_tie = new GameObject("Item_CiTiePosition");
 			ci_tie.transform.parent = parent.transform;
-			ci_tie.transform.localPosition = localPosition.transform.localPosition;
-			ci_tie.transform.localEulerAngles = localPosition.transform.localEulerAngles;
+			ci_tie.transform.localPosition = prefab.transform.localPosition;
+			ci_tie.transform.localEulerAngles = prefab.transform.localEulerAngles;
 			straight.Item_CiTiePosition = ci_tie;
 			return ci_tie;
 		case RoadUnitType.Coin:
-			go = GetGO("GO_COIN", Coin, localPosition, parent);
+			go = GetGO("GO_COIN", Coin, prefab, parent);
 			if (straight.Coins == null)
 			{
 				straight.Coins = new List<Coin>();
@@ -401,15 +401,15 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.Coins.Add(go.GetComponent<Coin>());
 			break;
 		case RoadUnitType.Floor:
-			go = GetGO("GO_Floor", localPosition, localPosition, parent);
+			go = GetGO("GO_Floor", prefab, prefab, parent);
 			if (straight.FloorBarriers == null)
 			{
 				straight.FloorBarriers = new List<GameObject>();
 			}
 			straight.FloorBarriers.Add(go);
-			BoxCollider locaCollider = localPosition.GetComponent<BoxCollider>();
+			BoxCollider prefabCollider = prefab.GetComponent<BoxCollider>();
 			BoxCollider goCollider = go.GetComponent<BoxCollider>();
-			goCollider.isTrigger = locaCollider.isTrigger;
+			goCollider.isTrigger = prefabCollider.isTrigger;
 			if (go.tag == "SHIQIAOBARRIER_LEFT")
 			{
 				Vector3 goPos = go.transform.localPosition;
@@ -424,7 +424,7 @@ public class RoadUnitConfig : MonoBehaviour
 			}
 			break;
 		case RoadUnitType.Revive:
-			go = GetGO("GO_PlayerRevive", localPosition, localPosition, parent);
+			go = GetGO("GO_PlayerRevive", prefab, prefab, parent);
 			if (straight.PlayerRevivePosition == null)
 			{
 				straight.PlayerRevivePosition = new List<GameObject>();
@@ -432,7 +432,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.PlayerRevivePosition.Add(go);
 			break;
 		case RoadUnitType.MuQiao_BanChe:
-			go = GetGO("GO_MuQiaoBanChe", MuQiao_BanChe, localPosition, parent);
+			go = GetGO("GO_MuQiaoBanChe", MuQiao_BanChe, prefab, parent);
 			if (straight.MuQiao_BanChe == null)
 			{
 				straight.MuQiao_BanChe = new List<GameObject>();
@@ -440,7 +440,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.MuQiao_BanChe.Add(go);
 			break;
 		case RoadUnitType.MuQiao_DuanCen:
-			go = GetGO("GO_MuQiaoDuanCen", MuQiao_DuanCen, localPosition, parent);
+			go = GetGO("GO_MuQiaoDuanCen", MuQiao_DuanCen, prefab, parent);
 			if (straight.MuQiao_DuanCen == null)
 			{
 				straight.MuQiao_DuanCen = new List<GameObject>();
@@ -448,7 +448,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.MuQiao_DuanCen.Add(go);
 			break;
 		case RoadUnitType.MuQiao_Normals:
-			go = GetGO("GO_MuQiaoNormal", MuQiao_Normal, localPosition, parent);
+			go = GetGO("GO_MuQiaoNormal", MuQiao_Normal, prefab, parent);
 			if (straight.MuQiao_Normals == null)
 			{
 				straight.MuQiao_Normals = new List<GameObject>();
@@ -456,7 +456,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.MuQiao_Normals.Add(go);
 			break;
 		case RoadUnitType.MuQiao_ShuiChe:
-			go = GetGO("GO_MuQiao_ShuiChe", MuQiao_ShuiChe, localPosition, parent);
+			go = GetGO("GO_MuQiao_ShuiChe", MuQiao_ShuiChe, prefab, parent);
 			if (straight.MuQiao_ShuiChe == null)
 			{
 				straight.MuQiao_ShuiChe = new List<GameObject>();
@@ -464,7 +464,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.MuQiao_ShuiChe.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_DuanCen:
-			go = GetGO("GO_ShiQiaoDuanCen", ShiQiao_DuanCen, localPosition, parent);
+			go = GetGO("GO_ShiQiaoDuanCen", ShiQiao_DuanCen, prefab, parent);
 			if (straight.ShiQiao_DuanCen == null)
 			{
 				straight.ShiQiao_DuanCen = new List<GameObject>();
@@ -472,7 +472,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_DuanCen.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_Normals:
-			go = GetGO("GO_ShiQiaoNormal", ShiQiao_Normal, localPosition, parent);
+			go = GetGO("GO_ShiQiaoNormal", ShiQiao_Normal, prefab, parent);
 			if (straight.ShiQiao_Normals == null)
 			{
 				straight.ShiQiao_Normals = new List<GameObject>();
@@ -480,7 +480,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_Normals.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_PinJieDuanCenEnd:
-			go = GetGO("GO_ShiQiaoPinJieDuanCenEnd", ShiQiao_PinJieDuanCenEnd, localPosition, parent);
+			go = GetGO("GO_ShiQiaoPinJieDuanCenEnd", ShiQiao_PinJieDuanCenEnd, prefab, parent);
 			if (straight.ShiQiao_PinJieDuanCenEnd == null)
 			{
 				straight.ShiQiao_PinJieDuanCenEnd = new List<GameObject>();
@@ -488,7 +488,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_PinJieDuanCenEnd.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_PinJieDuanCenMiddle:
-			go = GetGO("GO_ShiQiaoPinJieDuanCenMiddle", ShiQiao_PinJieDuanCenMiddle, localPosition, parent);
+			go = GetGO("GO_ShiQiaoPinJieDuanCenMiddle", ShiQiao_PinJieDuanCenMiddle, prefab, parent);
 			if (straight.ShiQiao_PinJieDuanCenMiddle == null)
 			{
 				straight.ShiQiao_PinJieDuanCenMiddle = new List<GameObject>();
@@ -496,7 +496,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_PinJieDuanCenMiddle.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_PinJieDuanCenStart:
-			go = GetGO("GO_ShiQiaoPinJieDuanCenStart", ShiQiao_PinJieDuanCenStart, localPosition, parent);
+			go = GetGO("GO_ShiQiaoPinJieDuanCenStart", ShiQiao_PinJieDuanCenStart, prefab, parent);
 			if (straight.ShiQiao_PinJieDuanCenStart == null)
 			{
 				straight.ShiQiao_PinJieDuanCenStart = new List<GameObject>();
@@ -504,7 +504,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_PinJieDuanCenStart.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_ShiZhuHua:
-			go = GetGO("GO_ShiQiaoShunHuai", ShiQiao_ShiZhuHua, localPosition, parent);
+			go = GetGO("GO_ShiQiaoShunHuai", ShiQiao_ShiZhuHua, prefab, parent);
 			if (straight.ShiQiao_ShiZhuHua == null)
 			{
 				straight.ShiQiao_ShiZhuHua = new List<GameObject>();
@@ -512,7 +512,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_ShiZhuHua.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_ShiZhuTiao:
-			go = GetGO("GO_ShiQiaoShiZhuTiao", ShiQiao_ShiZhuTiao, localPosition, parent);
+			go = GetGO("GO_ShiQiaoShiZhuTiao", ShiQiao_ShiZhuTiao, prefab, parent);
 			if (straight.ShiQiao_ShiZhuTiao == null)
 			{
 				straight.ShiQiao_ShiZhuTiao = new List<GameObject>();
@@ -520,7 +520,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_ShiZhuTiao.Add(go);
 			break;
 		case RoadUnitType.ShiQiao_ShuZhuang:
-			go = GetGO("GO_ShiQiaoShuZhuang", ShiQiao_ShuZhuang, localPosition, parent);
+			go = GetGO("GO_ShiQiaoShuZhuang", ShiQiao_ShuZhuang, prefab, parent);
 			if (straight.ShiQiao_ShuZhuang == null)
 			{
 				straight.ShiQiao_ShuZhuang = new List<GameObject>();
@@ -528,7 +528,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiQiao_ShuZhuang.Add(go);
 			break;
 		case RoadUnitType.ShiTai_DuanCen:
-			go = GetGO("GO_ShiTaiDuanCen", ShiTai_DuanCen, localPosition, parent);
+			go = GetGO("GO_ShiTaiDuanCen", ShiTai_DuanCen, prefab, parent);
 			if (straight.ShiTai_DuanCen == null)
 			{
 				straight.ShiTai_DuanCen = new List<GameObject>();
@@ -536,7 +536,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiTai_DuanCen.Add(go);
 			break;
 		case RoadUnitType.ShiTai_Normal:
-			go = GetGO("GO_ShiTaiNormal", ShiTai_Normal, localPosition, parent);
+			go = GetGO("GO_ShiTaiNormal", ShiTai_Normal, prefab, parent);
 			if (straight.ShiTai_Normal == null)
 			{
 				straight.ShiTai_Normal = new List<GameObject>();
@@ -544,7 +544,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiTai_Normal.Add(go);
 			break;
 		case RoadUnitType.ShiTai_ZhuZi:
-			go = GetGO("GO_ShiTaiZhuZi", ShiTai_ZhuZi, localPosition, parent);
+			go = GetGO("GO_ShiTaiZhuZi", ShiTai_ZhuZi, prefab, parent);
 			if (straight.ShiTai_ZhuZi == null)
 			{
 				straight.ShiTai_ZhuZi = new List<GameObject>();
@@ -552,7 +552,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ShiTai_ZhuZi.Add(go);
 			break;
 		case RoadUnitType.ZhuangShi_DengLong:
-			go = GetGO("GO_ZhuangShhi_DengLong", ZhuangShi_DengLong, localPosition, parent);
+			go = GetGO("GO_ZhuangShhi_DengLong", ZhuangShi_DengLong, prefab, parent);
 			if (straight.ZhuangShi_DengLong == null)
 			{
 				straight.ZhuangShi_DengLong = new List<GameObject>();
@@ -560,7 +560,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ZhuangShi_DengLong.Add(go);
 			break;
 		case RoadUnitType.ZhuangShi_DengTa:
-			go = GetGO("GO_ZhuangShhi_DengTa", ZhuangShi_DengTa, localPosition, parent);
+			go = GetGO("GO_ZhuangShhi_DengTa", ZhuangShi_DengTa, prefab, parent);
 			if (straight.ZhuangShi_DengTa == null)
 			{
 				straight.ZhuangShi_DengTa = new List<GameObject>();
@@ -568,7 +568,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ZhuangShi_DengTa.Add(go);
 			break;
 		case RoadUnitType.ZhuangShi_ShuiSong:
-			go = GetGO("GO_ZhuangShhi_ShuiSong", ZhuangShi_ShuiSong, localPosition, parent);
+			go = GetGO("GO_ZhuangShhi_ShuiSong", ZhuangShi_ShuiSong, prefab, parent);
 			if (straight.ZhuangShi_ShuiSong == null)
 			{
 				straight.ZhuangShi_ShuiSong = new List<GameObject>();
@@ -576,7 +576,7 @@ public class RoadUnitConfig : MonoBehaviour
 			straight.ZhuangShi_ShuiSong.Add(go);
 			break;
 		case RoadUnitType.ZhuangShi_ZhuZi:
-			go = GetGO("GO_ZhuangShhi_ZhuZi", ZhuangShi_ZhuZi, localPosition, parent);
+			go = GetGO("GO_ZhuangShhi_ZhuZi", ZhuangShi_ZhuZi, prefab, parent);
 			if (straight.ZhuangShi_ZhuZi == null)
 			{
 				straight.ZhuangShi_ZhuZi = new List<GameObject>();

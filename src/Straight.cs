@@ -201,12 +201,11 @@ public class Straight : MonoBehaviour {
 		bool hascitie = false;
 		if(Item_CiTiePosition != null)
 		{
-			int count = 0;
 			int time = 0;
+			int multiple = 0;
 			int probability = 0;
-			StoreMgrIns.GetCiTieInfo(out count, out probability, out time);
-			bool resutl = GetProbability(probability);
-			if(resutl)
+			StoreMgrIns.GetCiTieInfo(out time, out probability, out multiple);
+			if(GetProbability(probability))
 			{
 				hascitie = true;
 				GameObject go = pool.GetGameObject("STOREITEM_CITIE", SystemControlIns.CiTie, Vector3.zero, Vector3.zero);
@@ -234,8 +233,7 @@ public class Straight : MonoBehaviour {
 			int count = 0;
 			int probability = 0;
 			StoreMgrIns.GetBaoXiangInfo(out probability, out count);
-			bool resutl = GetProbability(probability);
-			if(resutl)
+			if(GetProbability(probability))
 			{
 				GameObject go = pool.GetGameObject("STOREITEM_BaoXiang", SystemControlIns.BaoXiang, Vector3.zero, Vector3.zero);
 				
