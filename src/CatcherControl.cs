@@ -53,15 +53,14 @@ public class CatcherControl : MonoBehaviour {
 			}
 		}else if ( Vector3.Distance(transform.position, PlayerControl.transform.position) < 2.5 ) {
 			Vector3 pos = PlayerControl.gameObject.transform.position;
-			Vector3 forwardDir = PlayerControl.gameObject.transform.TransformDirection(Vector3.back);
-			pos += 0.3f*forwardDir;
+			Vector3 backDir = PlayerControl.gameObject.transform.TransformDirection(Vector3.back);
+			pos += 0.3f*backDir;
 			transform.position = pos;
 			transform.eulerAngles = PlayerControl.gameObject.transform.eulerAngles;
 		}
 		
 		//数据加工
-		Vector3 tmpDir = new Vector3(0, 0, 1);
-		pMotor.inputMoveDirection = transform.rotation * tmpDir;
+		pMotor.inputMoveDirection = transform.rotation * new Vector3(0, 0, 1);
 		pMotor.inputJump = bJump;
 		
 		//动画相应
@@ -89,8 +88,8 @@ public class CatcherControl : MonoBehaviour {
 	
 	private void Recatch(float time) {
 		Vector3 pos = PlayerControl.gameObject.transform.position;
-		Vector3 forwardDir = PlayerControl.gameObject.transform.TransformDirection(Vector3.back);
-		pos += 4*forwardDir;
+		Vector3 backDir = PlayerControl.gameObject.transform.TransformDirection(Vector3.back);
+		pos += 4*backDir;
 		transform.position = pos;
 		transform.eulerAngles = PlayerControl.gameObject.transform.eulerAngles;
 		

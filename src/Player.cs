@@ -486,11 +486,10 @@ public class Player : MonoBehaviour
     {
         GameObject goldAnim = Instantiate(BaoXiangGoldAnim) as GameObject;
         
-        Vector3 Pos1 = ForeCamera.WorldToScreenPoint(goldAnim.transform.position);
-        Vector3 Pos2 = MainCamera.WorldToScreenPoint(this.transform.position);
-        Pos2.z = Pos1.z;
+        Vector3 animScreenPos = ForeCamera.WorldToScreenPoint(goldAnim.transform.position);
+        Vector3 playerScreenPos = MainCamera.WorldToScreenPoint(this.transform.position);
+        playerScreenPos.z = animScreenPos.z;
        
-        Vector3 pos2 = ForeCamera.ScreenToWorldPoint(Pos2);
-        goldAnim.transform.position = pos2;
+        goldAnim.transform.position = ForeCamera.ScreenToWorldPoint(playerScreenPos);
     }
 }

@@ -61,8 +61,7 @@ public class PlayerControl : MonoBehaviour
 		Model.animation["tang"].speed = 0.8f;
 		Model.animation["fall"].speed = 1.5f;
 		ModelScaleBak = Model.transform.localScale;
-		GameObject tmp = this.transform.gameObject;
-		this.Player = tmp.GetComponent("Player") as Player;
+		this.Player = this.transform.gameObject.GetComponent("Player") as Player;
 		this.Player.Event_FallDown += fallDown;
 		smartCamera = LookAtPlayerCamera.GetComponent("SmartCamera") as SmartCamera;
 		TurnXAim = float.MinValue;
@@ -462,22 +461,22 @@ public class PlayerControl : MonoBehaviour
 			return;
 		}
 		Vector3 dirNew = Player.transform.TransformDirection(Vector3.forward);
-		Vector3 pos =  pMotor.movement.velocity;
-		Vector3 posOld = pMotor.movement.velocity;
+		Vector3 velocity =  pMotor.movement.velocity;
+		Vector3 oldVelocity = pMotor.movement.velocity;
 		if( dirNew == Vector3.forward ){
-			pos.z = Mathf.Abs(posOld.x);
-			pos.x = 0;
+			velocity.z = Mathf.Abs(oldVelocity.x);
+			velocity.x = 0;
 		}else if( dirNew == Vector3.back ){
-			pos.z = -Mathf.Abs(posOld.x);
-			pos.x = 0;
+			velocity.z = -Mathf.Abs(oldVelocity.x);
+			velocity.x = 0;
 		}else if( dirNew == Vector3.right ){
-			pos.x = Mathf.Abs(posOld.z);
-			pos.z = 0;
+			velocity.x = Mathf.Abs(oldVelocity.z);
+			velocity.z = 0;
 		}else if( dirNew == Vector3.left ){
-			pos.x = -Mathf.Abs(posOld.z);
-			pos.z = 0;
+			velocity.x = -Mathf.Abs(oldVelocity.z);
+			velocity.z = 0;
 		}
-		 pMotor.movement.velocity = pos;
+		 pMotor.movement.velocity = velocity;
 	}
 	public void Restart(){
 		limitcount =0;

@@ -541,8 +541,8 @@ public class SystemControl : MonoBehaviour {
 			Player ply = GetClsPlayer();
 			ply.ClearState();
 			
-			CharacterMotor cm2 = ply.GetCharacterMotor();
-		    cm2.movingPlatform.enabled = false;
+			CharacterMotor motor = ply.GetCharacterMotor();
+		    motor.movingPlatform.enabled = false;
 		}
 	}
 	
@@ -654,18 +654,18 @@ public class SystemControl : MonoBehaviour {
 	
 	public int GetCurrentMeterDistanceForStatics()
 	{
-		int startindex = 200;
+		int step = 200;
 		if(Statics3dIns.CurrentMeter <= 500)
 		{
-			startindex = 50;	
+			step = 50;	
 		}
 		
-		int index = Statics3dIns.CurrentMeter / startindex;
-		int remain = Statics3dIns.CurrentMeter % startindex;
+		int index = Statics3dIns.CurrentMeter / step;
+		int remain = Statics3dIns.CurrentMeter % step;
 		if(remain > 0)
 			index++;
 		
-		return index * startindex;
+		return index * step;
 	}
 	
 	public void ShowShop()
@@ -696,13 +696,13 @@ public class SystemControl : MonoBehaviour {
 		DataManager.GetInstance().SaveCurrentDragCount(count);
 		
 		//如何复活
-		GameObject pos = MapManager.GetRevivePosition();
+		GameObject revivePoint = MapManager.GetRevivePosition();
 		
 		Player ply = GetClsPlayer();
 		ply.ClearState();
 		
-		Trans_Player.transform.position = pos.transform.position;
-		Trans_Player.transform.eulerAngles = pos.transform.eulerAngles;
+		Trans_Player.transform.position = revivePoint.transform.position;
+		Trans_Player.transform.eulerAngles = revivePoint.transform.eulerAngles;
 		Trans_Player.gameObject.SetActiveRecursively(true);
 		
 		//状态转化
@@ -718,8 +718,8 @@ public class SystemControl : MonoBehaviour {
 		
 		NormalCamera.Shake(0);
 		
-		CharacterMotor cm2 = ply.GetCharacterMotor();
-		cm2.movingPlatform.enabled = true;
+		CharacterMotor motor = ply.GetCharacterMotor();
+		motor.movingPlatform.enabled = true;
 		
 		
 		AndroidPlugin.logEventData("ReviveDistance", GetCurrentMeterDistanceForStatics().ToString());
@@ -765,8 +765,8 @@ public class SystemControl : MonoBehaviour {
 		Player ply = GetClsPlayer();
 		ply.ClearState();
 		
-		CharacterMotor cm2 = ply.GetCharacterMotor();
-		cm2.movingPlatform.enabled = false;
+		CharacterMotor motor = ply.GetCharacterMotor();
+		motor.movingPlatform.enabled = false;
 
 		InActiveDaoShu();
 		
