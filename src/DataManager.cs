@@ -161,8 +161,8 @@ public class DataManager
 	{
 		// The player counts as a beginner until BeginnerEnd writes 1 to Key_IsBegin. Any nonzero
 		// value stored there counts as finished.
-		int fail800Meter = GetSavedInt(Key_IsBegin);
-		if(fail800Meter == 0)
+		int beginFlag = GetSavedInt(Key_IsBegin);
+		if(beginFlag == 0)
 		{
 			return true;	
 		}
@@ -171,9 +171,9 @@ public class DataManager
 	
 	public void SetFail800MeterAdd()
 	{
-		int flag = GetSavedInt(Key_Fail800Meter);
-		flag++;
-		SaveValue_int(Key_Fail800Meter, flag);
+		int failCount = GetSavedInt(Key_Fail800Meter);
+		failCount++;
+		SaveValue_int(Key_Fail800Meter, failCount);
 	}
 	
 	public void ClearFail800Meter()

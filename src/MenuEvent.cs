@@ -22,11 +22,11 @@ public class MenuEvent : MonoBehaviour {
 
     private void Start()
     {
-        Vector3 lbQuanPos = ForeCamera.WorldToScreenPoint(transform.position);
+        Vector3 startScreenPos = ForeCamera.WorldToScreenPoint(transform.position);
 
         // The starting screen depth is reused for every pointer position, which keeps the object
         // on one plane in front of ForeCamera.
-        defaultZ = lbQuanPos.z;
+        defaultZ = startScreenPos.z;
         
         EventState = MenuEventState.None;
 
@@ -115,8 +115,7 @@ public class MenuEvent : MonoBehaviour {
     {
         screenPos.z = defaultZ;
 
-        Vector3 lbQuanPos = ForeCamera.ScreenToWorldPoint(screenPos);
-        transform.position = lbQuanPos;
+        transform.position = ForeCamera.ScreenToWorldPoint(screenPos);
 
     }
 

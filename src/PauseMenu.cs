@@ -134,7 +134,7 @@ public class PauseMenu :MonoBehaviour{
 
         for (int i = 0; i < (numbers.Count); i++)
         {
-            int n = (int)numbers[i];
+            int n = numbers[i];
 
             GameObject numberGameObject = GetNumberGameObject(n);
 

@@ -16,7 +16,7 @@ public class Store : MonoBehaviour {
 		StoreMgr=StoreManager.GetInstance();
 		DataMgr=DataManager.GetInstance();
 		
-		((DataManager)this.DataMgr).Event_GoldChanged+=new delegate_TotalGoldCountChange(HandleDataMgrEvent_GoldChanged);
+		this.DataMgr.Event_GoldChanged+=new delegate_TotalGoldCountChange(HandleDataMgrEvent_GoldChanged);
 		coinCount=DataMgr.GetTotalGoldCount();
 		NumberShowIns.DrawNumbers_DefaultPos(coinCount);
 	}
