@@ -29,7 +29,7 @@ public class CiTieAnim : MonoBehaviour {
 	}
 	
 	
-	void Update11 () {
+	void UpdateEffect () {
 		if(Player.CiTieAction){
 			Relocation();
 			//缩放
@@ -55,7 +55,7 @@ public class CiTieAnim : MonoBehaviour {
 	/// 最终我们这样做只是为 磁铁这个对象找一个好的位置  Relocation()方法
 	/// </summary>
 	void LateUpdate(){
-		Update11();
+		UpdateEffect();
 	}
 	
 	

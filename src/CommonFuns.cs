@@ -20,8 +20,7 @@ public class CommonFuns
 		
 		if (CacheTextures[file] != null)
 		{
-			Texture2D CachedTexture2D = CacheTextures[file] as Texture2D;
-			return CachedTexture2D;
+			return CacheTextures[file] as Texture2D;
 		}
 		
 		Texture2D Texture2d = Resources.Load(file) as Texture2D;

@@ -81,14 +81,14 @@ public class Distance : MonoBehaviour
 	
 	void Update()
 	{
-		int distance = CommonFuns.GetNumberLength(this.Statistics.CurrentMeter);
+		int digitCount = CommonFuns.GetNumberLength(this.Statistics.CurrentMeter);
 		
 		// Update Width
-		if(distance > 5)
+		if(digitCount > 5)
 		{
 			// Up to 5 digits fit the original width, and each extra digit adds one interval. A
 			// 7-digit meter gives OriScale.x + 2 * Dis_NumberInterval.
-			float newWidth = OriScale.x + (distance - 5) * this.Dis_NumberInterval;
+			float newWidth = OriScale.x + (digitCount - 5) * this.Dis_NumberInterval;
 			// The background only ever widens, and Anchor.ReMove is called only when it actually
 			// changes.
 			if(newWidth > this.BackGo.transform.localScale.x)
@@ -118,7 +118,7 @@ public class Distance : MonoBehaviour
 		
 		// Moves the start left by half the span of the digits so they sit centred. With 3 digits
 		// and an interval of 0.5, the start is bx - 0.5 - 0.12.
-		bx = bx - (distance - 1) * 0.5f * Dis_NumberInterval - 0.12f;
+		bx = bx - (digitCount - 1) * 0.5f * Dis_NumberInterval - 0.12f;
 		
 		this.DrawNumbers(Statistics.CurrentMeter, bx, by, this.gameObject);
 		
@@ -126,13 +126,13 @@ public class Distance : MonoBehaviour
 		Vector3 goldBackPos = this.GoldBackgroundGo.transform.position;
 		Vector3 goldBackRightPos = this.GoldBackgroundRightPos.transform.position;
 		
-		distance = CommonFuns.GetNumberLength(this.Statistics.CurrentGoldCount);
+		digitCount = CommonFuns.GetNumberLength(this.Statistics.CurrentGoldCount);
 		
 		// Update Width
-		if(distance > 3)
+		if(digitCount > 3)
 		{
 			// The gold background fits 3 digits before it widens, by one interval per extra digit.
-			float newWidth = Gold_OriScale_Background.x + (distance - 3) * this.Dis_NumberInterval;
+			float newWidth = Gold_OriScale_Background.x + (digitCount - 3) * this.Dis_NumberInterval;
 			if(newWidth > this.GoldBackgroundGo.transform.localScale.x)
 			{
 				this.GoldBackgroundGo.transform.localScale = new Vector3(newWidth, Gold_OriScale_Background.y, Gold_OriScale_Background.z);
@@ -153,7 +153,7 @@ public class Distance : MonoBehaviour
 		bx = tmp.x;
 		by = tmp.y - 0.12f;
 		
-		bx = bx - (distance - 1) * 0.5f * Dis_NumberInterval + 0.1f;
+		bx = bx - (digitCount - 1) * 0.5f * Dis_NumberInterval + 0.1f;
 		
 		this.DrawNumbers(this.Statistics.CurrentGoldCount, bx, by, this.gameObject);
 	}
@@ -227,9 +227,9 @@ public class Distance : MonoBehaviour
 		
 		for(int i = 0; i < numbers.Count; i++)
 		{
-			int temp = numbers[i];
+			int digit = numbers[i];
 			
-			GameObject obj = GetNumberGameObject(temp);
+			GameObject obj = GetNumberGameObject(digit);
 			obj.transform.parent = goparent.transform;
 			
 			obj.transform.localScale = new Vector3(this.Dis_NumberWidth, this.Dis_NumberHeight, 0);

@@ -13,7 +13,7 @@ public class Fire : MonoBehaviour
 
     void CheckFire()
     {
-        if (Vector3.Distance((Player as Component).transform.position, transform.position) < 40)
+        if (Vector3.Distance(Player.transform.position, transform.position) < 40)
             Emitter.emit = true;
         else { Emitter.emit = false; }
     }

@@ -97,19 +97,19 @@ public class Fore :MonoBehaviour
 
             if (transform.position.y > OriPosition.y)
             {
-                float xStep = 0;
+                float descentSpeed = 0;
                 // The layer descends at 1.5 units per second until the camera check below turns
                 // UseLowSpeed off, then at 3.
                 if (UseLowSpeed)
                 {
-                    xStep = 1.5f;
+                    descentSpeed = 1.5f;
                 }
                 else
                 {
-                    xStep = 3.0f;
+                    descentSpeed = 3.0f;
                 }
                 Vector3 lPos = transform.position;
-                lPos.y -= Time.deltaTime * xStep;
+                lPos.y -= Time.deltaTime * descentSpeed;
                 if (lPos.y <= OriPosition.y)
                 {
                     lPos.y = OriPosition.y;

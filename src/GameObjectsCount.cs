@@ -13,7 +13,7 @@ public class GameObjectsCount : MonoBehaviour
     
 	void Update()
     {
-		UnityEngine.Object[] objects = (UnityEngine.Object[])FindSceneObjectsOfType(typeof(GameObject));
+		UnityEngine.Object[] objects = FindSceneObjectsOfType(typeof(GameObject));
 		text.text = objects.Length.ToString();
     }
 }

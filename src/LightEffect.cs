@@ -14,7 +14,7 @@ public class LightEffect : MonoBehaviour
 	
 	float currentinterval;
 	
-	int flag;
+	int direction;
 	
 	bool animstart;
 	// Use this for initialization
@@ -36,7 +36,7 @@ public class LightEffect : MonoBehaviour
 			
 			if(currentinterval <= 0)
 			{
-				flag = 1;
+				direction = 1;
 				currentinterval = interval;
 				animstart = true;
 			}
@@ -44,13 +44,13 @@ public class LightEffect : MonoBehaviour
 		
 		if(animstart)
 		{
-			// flag sets the direction, 1 while rising and -1 while falling. With maxIntensity 2,
+			// direction is 1 while rising and -1 while falling. With maxIntensity 2,
 			// each half of the flash takes about 0.4 s.
-			light.intensity = (light.intensity + Time.deltaTime * flag * 5);
+			light.intensity = (light.intensity + Time.deltaTime * direction * 5);
 
 			if(light.intensity >= maxIntensity)
 			{
-				flag = -1;
+				direction = -1;
 			}
 			else if(light.intensity <= 0)
 			{

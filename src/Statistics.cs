@@ -36,8 +36,8 @@ public class Statistics : MonoBehaviour {
 	/// Number.
 	/// </param>
 	public int GetNumberLength(int number){
-		string ssss=number.ToString();
-		return ssss.Length;
+		string numberString=number.ToString();
+		return numberString.Length;
 	}
 	
 	/// <summary>
@@ -47,8 +47,8 @@ public class Statistics : MonoBehaviour {
 	/// Number.
 	/// </param>
 	public List<int> GetNumbers(int number){
-		string ssss=number.ToString();
-		char[] caches=ssss.ToCharArray();
+		string numberString=number.ToString();
+		char[] caches=numberString.ToCharArray();
 		List<int> cachelist=new List<int>();
 		foreach(char c in caches){
 			cachelist.Add(int.Parse(c.ToString()));

@@ -162,9 +162,9 @@ public class Statistics2d : Statistics {
 	private void DrawNumbers(int number,int startx,int starty){
 		List<int> numbers=GetNumbers(number);
 		for(int i=0;i<numbers.Count;i++){
-			int cacheCount=numbers[i];
+			int digit=numbers[i];
 			GUITexture goTex=GetGUITexture();
-			goTex.texture=CommonFuns.LoadTexture2D("Digital/"+cacheCount.ToString());
+			goTex.texture=CommonFuns.LoadTexture2D("Digital/"+digit.ToString());
 			
 			Rect normalR=goTex.pixelInset;
 			normalR.x=startx+UI_Score_LinkWidth*i;

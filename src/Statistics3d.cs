@@ -217,7 +217,7 @@ public class Statistics3d : Statistics {
 	private void DrawNumbers(int number,float startx,float starty){
 		List<int> numbers=GetNumbers(number);
 		for(int i=0;i<numbers.Count;i++){
-			int cacheCount=numbers[i];
+			int digit=numbers[i];
 			//从内存池中获取一个数字游戏物体
 			GameObject cacheGO=GetNumberGameObject();
 			cacheGO.transform.parent=Go_ScoreNumberParent.transform;
@@ -225,7 +225,7 @@ public class Statistics3d : Statistics {
 			//设置缩放大小
 			cacheGO.transform.localScale=new Vector3(ScoreMiddleScale,ScoreMiddleScale,0);
 			//设置贴图
-			cacheGO.renderer.material.mainTexture=CommonFuns.LoadTexture2D("Digital/"+cacheCount.ToString());
+			cacheGO.renderer.material.mainTexture=CommonFuns.LoadTexture2D("Digital/"+digit.ToString());
 			cacheGO.renderer.material.shader=NumberShader;
 			
 			//设置位置
@@ -250,13 +250,13 @@ public class Statistics3d : Statistics {
 		int meter=0;
 		int index=0;
 		while(restMeter>0){
-			float tempFloat=PlayerIns.DifficultyMeters[index];
-			if(restMeter>=tempFloat){
+			float levelMeters=PlayerIns.DifficultyMeters[index];
+			if(restMeter>=levelMeters){
 				if(index>=PlayerIns.DifficultyMeters.Length-1){	//取最后一个
 					meter=restMeter;
 					restMeter=0;
 				}else{
-					meter=(int)PlayerIns.DifficultyMeters[index];
+					meter=PlayerIns.DifficultyMeters[index];
 					restMeter-=meter;
 				}
 			}else{

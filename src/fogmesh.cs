@@ -40,11 +40,11 @@ public class FogMesh : MonoBehaviour {
 		
 		Vector3 PlayerPos=transform.position;
 		//下半部分透明渐变部分
-		for(int x=0;x<Alpha_yLength;x++)
+		for(int y=0;y<Alpha_yLength;y++)
 		{
-			for(int y=0;y<xLength;y++)
+			for(int x=0;x<xLength;x++)
 			{
-				Vector3 tmp=new Vector3(y*xSize-xOffset,x*Alpha_ySize,0);
+				Vector3 tmp=new Vector3(x*xSize-xOffset,y*Alpha_ySize,0);
 				verts.Add(tmp);	
 			}
 		}
