@@ -971,7 +971,6 @@ public class MapUpdate : MonoBehaviour {
 	
 	private int GetRandomStraight(int length)
 	{
-		bool continueRandom = true;
 		int random = 0;
 		random = Random.Range(0, length);
 		UsedStraights.Add(random);
@@ -1146,7 +1145,6 @@ public class MapUpdate : MonoBehaviour {
 	
 	public GameObject GetRevivePosition()
 	{
-		GameObject revive = go_CurrentRoad;
 		
 		Straight st = go_CurrentRoad.GetComponent<Straight>();
 		if(st.PlayerRevivePosition.Count == 1)

@@ -109,7 +109,6 @@ public class Straight : MonoBehaviour {
 	}
 	public IEnumerator DeActiveRoad()
 	{
-		RoadUnitConfig config = RoadUnitConfig.Instance;
 		Pool pool = Pool.GetInstance();
 		for(int i=0; i<ChildrensComponent.Count; ++i)
 		{

@@ -38,7 +38,6 @@ public class FogMesh : MonoBehaviour {
 		//遍历所有顶点 
 		verts = new List<Vector3>();
 		
-		Vector3 PlayerPos=transform.position;
 		//下半部分透明渐变部分
 		for(int y=0;y<Alpha_yLength;y++)
 		{
@@ -127,7 +126,6 @@ public class FogMesh : MonoBehaviour {
 			float step=1.0f/Alpha_yLength*2;//1/2是修正值 Alpha取1到0的过渡
 			int i=0;
 			float alpha=0;
-			int times=1;
 			for(int y=0;y<Alpha_yLength;y++)
 			{
 				if(y>=Alpha_yLength/2)
